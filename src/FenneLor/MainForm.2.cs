@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.IO;
 using System.Data.SqlServerCe;
 using System.Windows.Forms;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Globalization;
 using System.Linq;
 using FenneLor.Properties;
@@ -290,7 +289,7 @@ namespace FenneLor
 
         private void printerAdjustmentToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            PrinterAdjustment pa = new PrinterAdjustment();
+            ChequeAdjustmentMM pa = new ChequeAdjustmentMM();
             pa.ShowDialog();
         }
 
@@ -319,6 +318,7 @@ namespace FenneLor
         {
             Form7 marginsForm = new Form7();
             marginsForm.ShowDialog();
+            PerformRefresh();
         }
         public void UpdateComboBoxWithPayeeData()
         {
@@ -377,7 +377,7 @@ namespace FenneLor
 
         private void licenseToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            LicenseDetail license = new LicenseDetail();
+            Help.ConnectionTestForm license = new Help.ConnectionTestForm();
             license.ShowDialog();
         }
 
@@ -422,7 +422,7 @@ namespace FenneLor
 
         private void counterAdjustmentToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            CounterForm counter = new CounterForm();
+            ChequeAdjustmentMM counter = new ChequeAdjustmentMM();
             counter.ShowDialog();
         }
 
@@ -610,7 +610,7 @@ namespace FenneLor
 
                 if (dr == DialogResult.Yes)
                 {
-                    Download downloadDlg = new Download();
+                    Download downloadDlg = new Download(downloadLink);
                     downloadDlg.ShowDialog();
                 }
             }
