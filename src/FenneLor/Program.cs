@@ -15,7 +15,7 @@ namespace FenneLor
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            PdfFontSetup.Register();
+            PdfFontSetup.EnsureFontResolver();
 
             LicenseValidationResult result = LicenseManager.PerformFullBackgroundValidationAsync().GetAwaiter().GetResult();
             if (result == LicenseValidationResult.Valid)
