@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using FenneLor.Properties;
+using Servers;
+using Xunit;
+
+namespace FenneLor.Tests
+{
+    // The help and online dialogs, each doing its job against the stand-in servers started here on
+    // 127.0.0.1 (their settings pointed at it), and refusing what they refuse.
+    public class OnlineDialogTests : IDisposable
+    {
+        private readonly StringWriter received = new StringWriter();
+        private readonly StandInServer server;
+        private readonly string downloadUrl;
+        private readonly List<string> messageBoxes = new List<string>();
+
+        public OnlineDialogTests()
+        {
+            int httpPort = FreePort();
+            downloadUrl = "http://127.0.0.1:" + httpPort + "/files/FenneLorSetup.exe";
+            string served = Path.Combine(Path.GetTempPath(), "served-setup.bin");
+            File.WriteAllText(served, "the new version");
+            server = new StandInServer(httpPort, FreePort(), "2.0.0.0", downloadUrl, served,
+                new Dictionary<string, decimal> { { "USD", 1m }, { "EUR", 0.8m }, { "PKR", 280m } }, received);
+            server.Start();
+            Settings.Default.SmsApiUrl = "http://127.0.0.1:" + httpPort + "/sms";
+            Settings.Default.CurrencyRatesUrl = "http://127.0.0.1:" + httpPort + "/rates";
+            Settings.Default.FeedbackSmtpHost = "127.0.0.1";
+            Settings.Default.FeedbackSmtpPort = server.SmtpPort;
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+        }
+
+        [Fact]
+        public void SmsForm_PostsTheChequeToTheGateway_AndShowsItsAnswer()
+        {
+            MainForm.BankName = "Meezan Bank Ltd.";
+            MainForm.ChequeNo = "100234";
+            MainForm.ChequeDate = "12/03/2025";
+            MainForm.Payee = "Ali Traders";
+            using (SMSFORM form = new SMSFORM())
+            {
+                form.Show();
+                Get<TextBox>(form, "txtNumber").Text = "03001234567";
+                Click(form, "btnSend");
+
+                Assert.Equal("OK: message 1 sent to 03001234567", Get<System.Windows.Forms.Label>(form, "lblAnswer").Text);
+            }
+            Assert.Contains("SMS email=" + Settings.Default.SmsEmail + " key=" + Settings.Default.SmsKey +
+                " mask=" + Settings.Default.SmsMask + " to=03001234567 message=Cheque No. 100234 of Meezan Bank Ltd." +
+                " dated 12/03/2025 has been issued to Ali Traders.", received.ToString());
+        }
+
+        [Fact]
+        public void Feedback_MailsNameEmailAndMessage()
+        {
+            using (Feedback form = new Feedback())
+            {
+                form.Show();
+                Get<TextBox>(form, "txtName").Text = "Sara Khan";
+                Get<TextBox>(form, "txtEmail").Text = "sara@example.org";
+                Get<TextBox>(form, "txtMessage").Text = "Please add my bank.";
+                Click(form, "btnSend");
+            }
+            string mail = received.ToString();
+            Assert.Contains("MAIL from <" + Settings.Default.FeedbackRecipient + "> to <" + Settings.Default.FeedbackRecipient + ">", mail);
+            Assert.Contains("Subject: Feedback from Sara Khan", mail);
+            Assert.Contains(string.Join(Environment.NewLine, "Name: Sara Khan", "E-mail: sara@example.org", "", "Please add my bank."), mail);
+            Assert.Equal(new[] { "Feedback" }, messageBoxes);
+        }
+
+        [Fact]
+        public void CurrencyConverter_ConvertsAtTheServedRates()
+        {
+            using (CurrencyConverterForm form = new CurrencyConverterForm())
+            {
+                form.Show();
+                PumpUntil(() => Get<Button>(form, "btnConvert").Enabled);
+                Get<TextBox>(form, "txtAmount").Text = "100";
+                Get<ComboBox>(form, "cmbFrom").SelectedItem = "EUR";
+                Get<ComboBox>(form, "cmbTo").SelectedItem = "PKR";
+                Click(form, "btnConvert");
+
+                Assert.Equal("100 EUR = 35,000 PKR", Get<System.Windows.Forms.Label>(form, "lblResult").Text);
+            }
+        }
+
+        [Fact]
+        public void Download_SavesTheServedFile_ThenStartsIt()
+        {
+            string saved = Path.Combine(Path.GetTempPath(), "FenneLorSetup.exe");
+            File.Delete(saved);
+            Download form = new Download(downloadUrl);
+            form.Show();
+            PumpUntil(() => form.IsDisposed);
+
+            Assert.Equal("the new version", File.ReadAllText(saved));
+            // The served bytes are no program, so under Mono the start fails and says so.
+            Assert.Equal(new[] { "Download" }, messageBoxes);
+        }
+
+        [Fact]
+        public void Refusals_EmptyNumber_EmptyMessage_RatesUnreachable()
+        {
+            using (SMSFORM sms = new SMSFORM())
+            {
+                sms.Show();
+                Get<TextBox>(sms, "txtNumber").Text = "  ";
+                Click(sms, "btnSend");
+                Assert.Equal("", Get<System.Windows.Forms.Label>(sms, "lblAnswer").Text);
+            }
+            using (Feedback feedback = new Feedback())
+            {
+                feedback.Show();
+                Get<TextBox>(feedback, "txtName").Text = "Sara Khan";
+                Click(feedback, "btnSend");
+            }
+            Settings.Default.CurrencyRatesUrl = "http://127.0.0.1:" + FreePort() + "/rates";
+            using (CurrencyConverterForm converter = new CurrencyConverterForm())
+            {
+                converter.Show();
+                PumpUntil(() => messageBoxes.Count == 3);
+                Assert.False(Get<Button>(converter, "btnConvert").Enabled);
+            }
+
+            Assert.Equal(new[] { "Send SMS", "Feedback", "Currency Converter" }, messageBoxes);
+            Assert.DoesNotContain("SMS ", received.ToString());
+            Assert.DoesNotContain("MAIL ", received.ToString());
+        }
+
+        [Fact]
+        public void ReleaseNotesAndAbout_ShowTheShippedNotesAndTheAssemblyAttributes()
+        {
+            using (ReleaseNotes notes = new ReleaseNotes())
+            {
+                notes.Show();
+                Assert.Equal(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ReleaseNotes.txt")),
+                    Get<TextBox>(notes, "txtNotes").Text);
+            }
+            using (AboutBox1 about = new AboutBox1())
+            {
+                about.Show();
+                Assert.Equal("FenneLor", Get<System.Windows.Forms.Label>(about, "lblProduct").Text);
+                Assert.Equal("Version " + typeof(AboutBox1).Assembly.GetName().Version, Get<System.Windows.Forms.Label>(about, "lblVersion").Text);
+                Assert.StartsWith("Copyright", Get<System.Windows.Forms.Label>(about, "lblCopyright").Text);
+                Assert.StartsWith("Prints bank cheques", Get<TextBox>(about, "txtDescription").Text);
+            }
+        }
+
+        private static T Get<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
+        // Clicks the button with the message boxes it opens closed (their captions are kept), then
+        // lets the form finish what the click started.
+        private void Click(Form form, string button)
+        {
+            using (System.Windows.Forms.Timer closer = MessageBoxCloser())
+                Get<Button>(form, button).PerformClick();
+        }
+
+        private System.Windows.Forms.Timer MessageBoxCloser()
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms)
+                    if (open.GetType().Name == "MessageBoxForm")
+                    {
+                        messageBoxes.Add(open.Text);
+                        open.Close();
+                        break;
+                    }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        private void PumpUntil(Func<bool> done)
+        {
+            using (MessageBoxCloser())
+            {
+                DateTime until = DateTime.Now.AddSeconds(15);
+                while (!done() && DateTime.Now < until)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+            }
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+}
