@@ -62,7 +62,7 @@ namespace Servers
             _smtp.Stop();
         }
 
-        private static void Accept(TcpListener listener, Action<StreamReader, StreamWriter> serve)
+        private void Accept(TcpListener listener, Action<StreamReader, StreamWriter> serve)
         {
             while (true)
             {
@@ -71,10 +71,17 @@ namespace Servers
                 catch (Exception) { return; }
                 new Thread(() =>
                 {
-                    using (client)
-                    using (NetworkStream stream = client.GetStream())
-                        serve(new StreamReader(stream, Encoding.ASCII),
-                            new StreamWriter(stream, new UTF8Encoding(false)) { NewLine = "\r\n", AutoFlush = true });
+                    try
+                    {
+                        using (client)
+                        using (NetworkStream stream = client.GetStream())
+                            serve(new StreamReader(stream, Encoding.ASCII),
+                                new StreamWriter(stream, new UTF8Encoding(false)) { NewLine = "\r\n", AutoFlush = true });
+                    }
+                    catch (Exception ex)
+                    {
+                        _log.WriteLine("Connection failed: " + ex.Message);
+                    }
                 }) { IsBackground = true }.Start();
             }
         }
