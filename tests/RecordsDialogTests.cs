@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlServerCe;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -24,7 +25,7 @@ namespace FenneLor.Tests
             "DoNotAsk", "Btn_No", "locale", "MarginLeft", "MarginRight", "MarginTop", "MarginBottom",
             "AmountPrefix", "AmountSuffix", "CrossString", "StampResX", "StampResY", "SignResX", "SignResY",
             "StampPath1", "StampPath2", "StampPath3", "SelectedStamp", "Stamp1Selected", "Stamp2Selected",
-            "Stamp3Selected", "BAHL_Flip_X", "BAHL_Flip_Y"
+            "Stamp3Selected", "BAHL_Flip_X", "BAHL_Flip_Y", "DefaultPrinterName"
         };
         private readonly object[] saved;
 
@@ -251,6 +252,17 @@ namespace FenneLor.Tests
             }
             Assert.Equal(3, (int)Settings.Default["BAHL_Flip_X"]);
             Assert.Equal(-2, (int)Settings.Default["BAHL_Flip_Y"]);
+        }
+
+        [Fact]
+        public void DefaultPrinter_ListsTheInstalledPrinters_AndSavesTheChosenOne()
+        {
+            Settings.Default.DefaultPrinterName = "";
+            var form = Shown<DefaultPrinter>();
+            Assert.Equal(PrinterSettings.InstalledPrinters.Cast<string>(), Ctl<ListBox>(form, "lstPrinters").Items.Cast<string>());
+            // Nothing saved yet: the system's default printer is the one shown as chosen.
+            CloseDialogsDuring(() => Click(form, "btnSave"));
+            Assert.Equal(new PrinterSettings().PrinterName, Settings.Default.DefaultPrinterName);
         }
 
         [Fact]
