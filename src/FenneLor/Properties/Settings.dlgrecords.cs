@@ -1,3 +1,5 @@
+using System.Configuration;
+
 namespace FenneLor.Properties
 {
     /// <summary>
@@ -7,8 +9,8 @@ namespace FenneLor.Properties
     internal sealed partial class Settings
     {
         /// <summary>Empty means the system's default printer.</summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
         public string DefaultPrinterName
         {
             get { return ((string)(this["DefaultPrinterName"])); }
@@ -16,32 +18,32 @@ namespace FenneLor.Properties
         }
 
         /// <summary>The four margins are in hundredths of an inch, as System.Drawing.Printing.Margins.</summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        [UserScopedSetting]
+        [DefaultSettingValue("0")]
         public int MarginLeft
         {
             get { return ((int)(this["MarginLeft"])); }
             set { this["MarginLeft"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        [UserScopedSetting]
+        [DefaultSettingValue("0")]
         public int MarginRight
         {
             get { return ((int)(this["MarginRight"])); }
             set { this["MarginRight"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        [UserScopedSetting]
+        [DefaultSettingValue("0")]
         public int MarginTop
         {
             get { return ((int)(this["MarginTop"])); }
             set { this["MarginTop"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        [UserScopedSetting]
+        [DefaultSettingValue("0")]
         public int MarginBottom
         {
             get { return ((int)(this["MarginBottom"])); }
@@ -52,16 +54,16 @@ namespace FenneLor.Properties
         /// Printed before and after the amount text (ChequeRenderer's "Not Over Rs. ..." line); empty
         /// prints the amount plainly.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
         public string AmountPrefix
         {
             get { return ((string)(this["AmountPrefix"])); }
             set { this["AmountPrefix"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
         public string AmountSuffix
         {
             get { return ((string)(this["AmountSuffix"])); }
@@ -69,8 +71,8 @@ namespace FenneLor.Properties
         }
 
         /// <summary>Printed before the template's own cross text; empty prints that text alone.</summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
         public string CrossString
         {
             get { return ((string)(this["CrossString"])); }
@@ -81,32 +83,32 @@ namespace FenneLor.Properties
         /// The resolution (dots per inch) the stamp and signature images are printed at: a higher
         /// value prints the same image smaller.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("300")]
+        [UserScopedSetting]
+        [DefaultSettingValue("300")]
         public float StampResX
         {
             get { return ((float)(this["StampResX"])); }
             set { this["StampResX"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("300")]
+        [UserScopedSetting]
+        [DefaultSettingValue("300")]
         public float StampResY
         {
             get { return ((float)(this["StampResY"])); }
             set { this["StampResY"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("300")]
+        [UserScopedSetting]
+        [DefaultSettingValue("300")]
         public float SignResX
         {
             get { return ((float)(this["SignResX"])); }
             set { this["SignResX"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("300")]
+        [UserScopedSetting]
+        [DefaultSettingValue("300")]
         public float SignResY
         {
             get { return ((float)(this["SignResY"])); }
