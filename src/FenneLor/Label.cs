@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace FenneLor
 {
-    class Label : System.Windows.Forms.Label
+    class RotatedLabel : System.Windows.Forms.Label
     {
         public int RotateAngle { get; set; }
         public string NewText { get; set; }
