@@ -13,6 +13,8 @@ namespace FenneLor.Classes
     {
 public static class LicenseManager
 {
+    public static FenneLor.Licensing.OnlineLicenseService OnlineService { get; } = new FenneLor.Licensing.OnlineLicenseService();
+
     public static bool QuickLicenseFileExists()
     {
         string newLicenseFile = Path.Combine(Application.StartupPath, "activated.lic");
@@ -30,10 +32,11 @@ public static class LicenseManager
         // The database upgrade work runs on a ThreadPool thread instead of the UI thread.
         await Task.Run(() =>
         {
-            var up = new SQLUpgrade();
+            var up = new FenneLor.Database.SqlCeVersionUpgrader();
             up.UpgradeDatabase();
-            var sqliteU = new UpdateDatabaseSchema();
+            var sqliteU = new FenneLor.Database.DatabaseSchemaSetup();
             sqliteU.UpdateDatabaseTables();
+            FenneLor.Database.DatabaseMigrator.RunAll();
         });
 
         string newLicenseFile = Path.Combine(Application.StartupPath, "activated.lic");
@@ -150,7 +153,7 @@ public static class LicenseManager
             // Perform remote deep check (if possible)
             try
             {
-                var licenseService = new OnlineLicenseService();
+                var licenseService = OnlineService;
                 var savedKey = Properties.Settings.Default.LK; // Get saved key from settings
 
                 if (!string.IsNullOrEmpty(savedKey))
@@ -158,7 +161,7 @@ public static class LicenseManager
                     string productId = ComputerInfo.GetComputerId(); // Get Product ID
 
                     // Call the online validation function
-                    ActivationResult validationResult = await licenseService.ValidateLicenseAsync(savedKey, productId).ConfigureAwait(false);
+                    var validationResult = await licenseService.ValidateLicenseAsync(savedKey, productId).ConfigureAwait(false);
 
                     if (validationResult.Success)
                     {

@@ -55,9 +55,9 @@ namespace FenneLor.PayOrders
             XFont fontNormal = new XFont(FontName, FontSize);
             XFont fontSmall = new XFont(FontName, FontSizeSmall);
             XFont fontLarge = new XFont(FontName, FontSizeLarge);
-            XFont fontBold = new XFont(FontName, FontSize, XFontStyle.Bold);
+            XFont fontBold = new XFont(FontName, FontSize, XFontStyleEx.Bold);
             // The tick uses a fixed 11 pt bold, separate from the size constants above.
-            XFont fontCheckmark = new XFont(FontName, 11, XFontStyle.Bold);
+            XFont fontCheckmark = new XFont(FontName, 11, XFontStyleEx.Bold);
             XBrush brush = XBrushes.Black;
 
             // ============================================================
