@@ -3,22 +3,12 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using FenneLor.PayOrders;
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.Content;
-using PdfSharp.Pdf.Content.Objects;
-using PdfSharp.Pdf.IO;
 using Xunit;
 
 namespace FenneLor.Tests
 {
     public class PayOrderTests
     {
-        private static IEnumerable<string> Strings(CObject item) =>
-            item is CString text ? new[] { text.Value }
-            : item is COperator op ? op.Operands.SelectMany(Strings)
-            : item is CSequence sequence ? sequence.SelectMany(Strings)
-            : Enumerable.Empty<string>();
-
         [Fact]
         public async Task ProfileIsSavedReadUpdatedPrintedAndDeleted()
         {
@@ -37,11 +27,9 @@ namespace FenneLor.Tests
 
             string pdf = Path.GetFullPath("remittance.pdf");
             MeezanRemittanceDocument.Generate(read, pdf);
-            using (PdfDocument document = PdfReader.Open(pdf, PdfDocumentOpenMode.Import))
-            {
-                Assert.Equal(1, document.PageCount);
-                Assert.Contains("Bilal Traders", Strings(ContentReader.ReadContent(document.Pages[0])));
-            }
+            List<string> pages = PdfReportTests.PageTexts(pdf);
+            Assert.Single(pages);
+            Assert.Contains("\nBilal Traders\n", pages[0]);
 
             Assert.True(PayOrderProfileRepository.Delete(id));
             Assert.Null(PayOrderProfileRepository.GetById(id));

@@ -26,7 +26,7 @@ namespace FenneLor.Tests
         public void Dispose() => File.Delete(_path);
 
         /// <summary>The text strings drawn on each page, one per line.</summary>
-        private static List<string> PageTexts(string path)
+        internal static List<string> PageTexts(string path)
         {
             IEnumerable<string> Strings(CObject item) =>
                 item is CString text ? new[] { text.Value }
