@@ -5,8 +5,8 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
-using FenneLor.Database;
 using FenneLor.Properties;
 using Xunit;
 
@@ -15,36 +15,9 @@ namespace FenneLor.Tests
     /// <summary>
     /// The records and print setup dialogs, each filled and pressed through its own controls.
     /// </summary>
-    public class RecordsDialogTests : IDisposable
+    public class RecordsDialogTests
     {
         private const string ConnectionString = "Data Source=TranscationRecords.sdf;Persist Security Info=False";
-
-        // Settings the dialogs save: put back after each test so other tests print as before.
-        private static readonly string[] TouchedKeys =
-        {
-            "DoNotAsk", "Btn_No", "locale", "MarginLeft", "MarginRight", "MarginTop", "MarginBottom",
-            "AmountPrefix", "AmountSuffix", "CrossString", "StampResX", "StampResY", "SignResX", "SignResY",
-            "StampPath1", "StampPath2", "StampPath3", "SelectedStamp", "Stamp1Selected", "Stamp2Selected",
-            "Stamp3Selected", "BAHL_Flip_X", "BAHL_Flip_Y", "DefaultPrinterName"
-        };
-        private readonly object[] saved;
-
-        public RecordsDialogTests()
-        {
-            saved = TouchedKeys.Select(k => Settings.Default[k]).ToArray();
-            CloseDialogsDuring(() =>
-            {
-                new DatabaseSchemaSetup().EnsureSchemaReady();
-                DatabaseMigrator.RunAll();
-            });
-        }
-
-        public void Dispose()
-        {
-            for (int i = 0; i < TouchedKeys.Length; i++)
-                Settings.Default[TouchedKeys[i]] = saved[i];
-            Settings.Default.Save();
-        }
 
         private static void CloseDialogsDuring(Action action)
         {
@@ -56,9 +29,9 @@ namespace FenneLor.Tests
             }
         }
 
-        private static T Ctl<T>(Form form, string name)
+        private static T Ctl<T>(Form form, string name) where T : Control
         {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            return (T)form.Controls.Find(name, true)[0];
         }
 
         private static void Click(Form form, string button)
@@ -90,23 +63,19 @@ namespace FenneLor.Tests
 
         // ==================== Incoming cheques and cash entries ====================
 
-        /// <summary>A new bank with one account; returns the account's id.</summary>
-        private static int NewAccount(string bankName, decimal balance)
+        private const string Bank = "Meezan Bank Limited.";
+
+        /// <summary>The database's only bank and account; returns the account's id.</summary>
+        private static int NewAccount(decimal balance)
         {
-            Scalar("INSERT INTO Banks (BankName) VALUES (@Name)", "@Name", bankName);
-            int bankID = Convert.ToInt32(Scalar("SELECT BankID FROM Banks WHERE BankName = @Name", "@Name", bankName));
-            Scalar("INSERT INTO Accounts (BankID, AccountNumber, Balance) VALUES (@BankID, @No, @Balance)",
-                "@BankID", bankID, "@No", bankName + "-01", "@Balance", balance);
-            return Convert.ToInt32(Scalar("SELECT AccountID FROM Accounts WHERE BankID = @BankID", "@BankID", bankID));
+            Scalar("INSERT INTO Banks (BankName) VALUES (@Name)", "@Name", Bank);
+            Scalar("INSERT INTO Accounts (BankID, AccountNumber, Balance) VALUES (1, '0101-234', @Balance)", "@Balance", balance);
+            return Convert.ToInt32(Scalar("SELECT AccountID FROM Accounts"));
         }
 
-        private static Records.BankReconciliationForm OpenAccount(string bankName)
+        private static decimal Figure(Reports.BankReconciliationReportForm report, string field)
         {
-            var form = Shown<Records.BankReconciliationForm>();
-            ComboBox banks = Ctl<ComboBox>(form, "cmbBank");
-            banks.SelectedIndex = ((DataTable)banks.DataSource).Rows.IndexOf(
-                ((DataTable)banks.DataSource).Select("BankName = '" + bankName + "'")[0]);
-            return form;
+            return (decimal)report.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(report);
         }
 
         private static decimal Balance(int accountID)
@@ -139,11 +108,11 @@ namespace FenneLor.Tests
         }
 
         [Fact]
-        public void BankReconciliation_RecordsEntriesAndCheques_AndTheReportAgrees()
+        public async Task BankReconciliation_RecordsEntriesAndCheques_AndTheReportAgrees()
         {
-            string bank = "Recon " + Guid.NewGuid().ToString("N");
-            int account = NewAccount(bank, 1000);
-            using (var form = OpenAccount(bank))
+            await TestSupport.StartInNewDataFolderAsync();
+            int account = NewAccount(1000);
+            using (var form = Shown<Records.BankReconciliationForm>())
             {
                 AddEntry(form, "Cash Deposit", "500");
                 AddEntry(form, "Cash Withdrawal", "200");
@@ -159,18 +128,18 @@ namespace FenneLor.Tests
 
             using (var report = Shown<Reports.BankReconciliationReportForm>())
             {
-                Ctl<ComboBox>(report, "cmbBank").SelectedItem = bank;
-                Assert.Equal(1000m, Ctl<decimal>(report, "openingBalance"));
-                Assert.Equal(1600m, Ctl<decimal>(report, "closingBalance"));
+                Ctl<ComboBox>(report, "cmbBank").SelectedItem = Bank;
+                Assert.Equal(1000m, Figure(report, "openingBalance"));
+                Assert.Equal(1600m, Figure(report, "closingBalance"));
             }
         }
 
         [Fact]
-        public void ChequeStatus_MovesTheBalanceOnlyIntoAndOutOfCleared()
+        public async Task ChequeStatus_MovesTheBalanceOnlyIntoAndOutOfCleared()
         {
-            string bank = "Status " + Guid.NewGuid().ToString("N");
-            int account = NewAccount(bank, 1000);
-            using (var form = OpenAccount(bank))
+            await TestSupport.StartInNewDataFolderAsync();
+            int account = NewAccount(1000);
+            using (var form = Shown<Records.BankReconciliationForm>())
             {
                 AddCheque(form, "1001", "250");
                 SetStatus(form, "Bounced");
@@ -185,11 +154,11 @@ namespace FenneLor.Tests
         }
 
         [Fact]
-        public void BankReconciliation_RefusesAnAmountThatIsNoNumber()
+        public async Task BankReconciliation_RefusesAnAmountThatIsNoNumber()
         {
-            string bank = "Refuse " + Guid.NewGuid().ToString("N");
-            int account = NewAccount(bank, 1000);
-            using (var form = OpenAccount(bank))
+            await TestSupport.StartInNewDataFolderAsync();
+            int account = NewAccount(1000);
+            using (var form = Shown<Records.BankReconciliationForm>())
             {
                 CloseDialogsDuring(() =>
                 {
@@ -202,30 +171,48 @@ namespace FenneLor.Tests
             }
         }
 
+        [Fact]
+        public async Task BankReconciliation_ABankWithoutAccountsLeavesNoAccountChosen()
+        {
+            await TestSupport.StartInNewDataFolderAsync();
+            int account = NewAccount(1000);
+            Scalar("INSERT INTO Banks (BankName) VALUES ('Allied Bank Limited.')");
+            using (var form = Shown<Records.BankReconciliationForm>())
+            {
+                ComboBox banks = Ctl<ComboBox>(form, "cmbBank");
+                banks.SelectedIndex = 1;
+                banks.SelectedIndex = 0;
+                Assert.Equal("Balance: N/A", Ctl<Label>(form, "lblBalance").Text);
+                CloseDialogsDuring(() => AddEntry(form, "Cash Deposit", "500"));
+                Assert.Equal(0, Scalar("SELECT COUNT(*) FROM GeneralEntries"));
+                Assert.Equal(1000m, Balance(account));
+            }
+        }
+
         // ==================== Outgoing cheques, backup ====================
 
         [Fact]
-        public void TransactionRecords_ListsTheOutgoingChequesOfTheChosenDays()
+        public async Task TransactionRecords_ListsTheOutgoingChequesOfTheChosenDays()
         {
-            string payee = "Payee " + Guid.NewGuid().ToString("N");
+            await TestSupport.StartInNewDataFolderAsync();
             foreach (DateTime date in new[] { new DateTime(2024, 3, 5, 15, 30, 0), new DateTime(2024, 3, 9) })
                 Scalar(@"INSERT INTO OutgoingChequeRecords (BankName, Date, AccountNo, Chequebook, ChequeNo, Payee, Amount, Remarks)
-                    VALUES ('Meezan Bank Limited.', @Date, '0101', 'Book 1', '500100', @Payee, 2500, '')", "@Date", date, "@Payee", payee);
+                    VALUES ('Meezan Bank Limited.', @Date, '0101', 'Book 1', '500100', 'Ali Traders', 2500, '')", "@Date", date);
 
             using (var form = Shown<TransactionRecords>())
             {
                 Ctl<DateTimePicker>(form, "dtpFrom").Value = new DateTime(2024, 3, 1);
                 Ctl<DateTimePicker>(form, "dtpTo").Value = new DateTime(2024, 3, 5);
                 Click(form, "btnShow");
-                var rows = ((DataTable)Ctl<DataGridView>(form, "dgvRecords").DataSource).Select("Payee = '" + payee + "'");
-                Assert.Single(rows);
-                Assert.Equal(new DateTime(2024, 3, 5, 15, 30, 0), Convert.ToDateTime(rows[0]["Date"]));
+                DataRow row = Assert.Single(((DataTable)Ctl<DataGridView>(form, "dgvRecords").DataSource).Rows.Cast<DataRow>());
+                Assert.Equal(new DateTime(2024, 3, 5, 15, 30, 0), Convert.ToDateTime(row["Date"]));
             }
         }
 
         [Fact]
-        public void Backup_CopiesTheDatabaseUnderADatedName()
+        public async Task Backup_CopiesTheDatabaseUnderADatedName()
         {
+            await TestSupport.StartInNewDataFolderAsync();
             string folder = Path.Combine(Path.GetTempPath(), "FenneLor.Backup." + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             using (var form = Shown<BackupForm>())
@@ -241,8 +228,9 @@ namespace FenneLor.Tests
         // ==================== Print setup and the batch dialog ====================
 
         [Fact]
-        public void FlipAdjustment_SavesTheChosenBanksOffsets()
+        public async Task FlipAdjustment_SavesTheChosenBanksOffsets()
         {
+            await TestSupport.StartInNewDataFolderAsync();
             using (var form = Shown<FlipAdjustment>())
             {
                 Ctl<ComboBox>(form, "cmbBank").SelectedIndex = 1;
@@ -255,8 +243,9 @@ namespace FenneLor.Tests
         }
 
         [Fact]
-        public void DefaultPrinter_ListsTheInstalledPrinters_AndSavesTheChosenOne()
+        public async Task DefaultPrinter_ListsTheInstalledPrinters_AndSavesTheChosenOne()
         {
+            await TestSupport.StartInNewDataFolderAsync();
             Settings.Default.DefaultPrinterName = "";
             var form = Shown<DefaultPrinter>();
             Assert.Equal(PrinterSettings.InstalledPrinters.Cast<string>(), Ctl<ListBox>(form, "lstPrinters").Items.Cast<string>());
@@ -266,8 +255,9 @@ namespace FenneLor.Tests
         }
 
         [Fact]
-        public void Margins_AreSaved()
+        public async Task Margins_AreSaved()
         {
+            await TestSupport.StartInNewDataFolderAsync();
             var form = Shown<Form7>();
             Ctl<NumericUpDown>(form, "nudLeft").Value = 25;
             Ctl<NumericUpDown>(form, "nudBottom").Value = 40;
@@ -277,18 +267,19 @@ namespace FenneLor.Tests
         }
 
         [Fact]
-        public void Locale_SetsTheSettingNumberToWordsReads()
+        public async Task Locale_SetsTheSettingNumberToWordsReads()
         {
+            await TestSupport.StartInNewDataFolderAsync();
             var form = Shown<Locale>();
-            bool before = (bool)Settings.Default["locale"];
-            Ctl<CheckBox>(form, "chkLocale").Checked = !before;
+            Ctl<CheckBox>(form, "chkLocale").Checked = true;
             Click(form, "btnSave");
-            Assert.Equal(!before, (bool)Settings.Default["locale"]);
+            Assert.True((bool)Settings.Default["locale"]);
         }
 
         [Fact]
-        public void Style_IsSaved()
+        public async Task Style_IsSaved()
         {
+            await TestSupport.StartInNewDataFolderAsync();
             var form = Shown<StyleForm>();
             Ctl<TextBox>(form, "txtPrefix").Text = "**";
             Ctl<TextBox>(form, "txtSuffix").Text = "/-";
@@ -300,8 +291,9 @@ namespace FenneLor.Tests
         }
 
         [Fact]
-        public void StampResolution_IsSaved()
+        public async Task StampResolution_IsSaved()
         {
+            await TestSupport.StartInNewDataFolderAsync();
             var form = Shown<Tools.SetStampForm>();
             Ctl<NumericUpDown>(form, "nudStampX").Value = 200;
             Ctl<NumericUpDown>(form, "nudSignY").Value = 150.5m;
@@ -311,8 +303,9 @@ namespace FenneLor.Tests
         }
 
         [Fact]
-        public void StampSetup_SavesThePaths_AndTheSelectedStampFollowsItsImage()
+        public async Task StampSetup_SavesThePaths_AndTheSelectedStampFollowsItsImage()
         {
+            await TestSupport.StartInNewDataFolderAsync();
             Settings.Default["Stamp2Selected"] = true;
             var form = Shown<CompanyStamp.StampSetup>();
             Ctl<TextBox>(form, "txtStamp1").Text = "/data/one.png";
@@ -323,8 +316,10 @@ namespace FenneLor.Tests
         }
 
         [Fact]
-        public void StampSelection_SetsTheStampMainFormPrints()
+        public async Task StampSelection_SetsTheStampMainFormPrints()
         {
+            await TestSupport.StartInNewDataFolderAsync();
+            new MainForm();
             Settings.Default["StampPath3"] = "/data/three.png";
             var form = Shown<CompanyStamp.StampSelection>();
             Ctl<RadioButton>(form, "rdoStamp3").Checked = true;
@@ -344,8 +339,9 @@ namespace FenneLor.Tests
         }
 
         [Fact]
-        public void CustomDialog_NoStopsTheBatch_AndTheBoxStopsTheAsking()
+        public async Task CustomDialog_NoStopsTheBatch_AndTheBoxStopsTheAsking()
         {
+            await TestSupport.StartInNewDataFolderAsync();
             var form = Shown<CustomDialog>();
             Ctl<CheckBox>(form, "chkDoNotAsk").Checked = true;
             Click(form, "btnNo");
