@@ -121,14 +121,23 @@ namespace FenneLor.Records
             catch (Exception ex)
             {
                 MessageBox.Show("Error loading the account: " + ex.Message, "Database Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return;
             }
+        }
+
+        // The grid on the hidden tab makes its columns again when first shown, so they are set up
+        // after every binding.
+        private void dgvCheques_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
+        {
             dgvCheques.Columns["EntryID"].Visible = false;
             dgvCheques.Columns["ChequeNumber"].HeaderText = "Cheque #";
-            dgvCheques.Columns["DateReceived"].DefaultCellStyle.Format = "dd-MMM-yyyy";
             dgvCheques.Columns["DateReceived"].HeaderText = "Date Received";
-            dgvEntries.Columns["EntryDate"].DefaultCellStyle.Format = "dd-MMM-yyyy";
+            dgvCheques.Columns["DateReceived"].DefaultCellStyle.Format = "dd-MMM-yyyy";
             dgvCheques.Columns["Amount"].DefaultCellStyle.Format = "#,0.00";
+        }
+
+        private void dgvEntries_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
+        {
+            dgvEntries.Columns["EntryDate"].DefaultCellStyle.Format = "dd-MMM-yyyy";
             foreach (string column in new[] { "Amount", "PreviousBalance", "Balance" })
                 dgvEntries.Columns[column].DefaultCellStyle.Format = "#,0.00";
         }
@@ -579,6 +588,7 @@ namespace FenneLor.Records
             this.dgvCheques.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dgvCheques.Size = new System.Drawing.Size(852, 366);
             this.dgvCheques.TabIndex = 1;
+            this.dgvCheques.DataBindingComplete += new System.Windows.Forms.DataGridViewBindingCompleteEventHandler(this.dgvCheques_DataBindingComplete);
             //
             // tabEntries
             //
@@ -698,6 +708,7 @@ namespace FenneLor.Records
             this.dgvEntries.RowHeadersVisible = false;
             this.dgvEntries.Size = new System.Drawing.Size(852, 366);
             this.dgvEntries.TabIndex = 1;
+            this.dgvEntries.DataBindingComplete += new System.Windows.Forms.DataGridViewBindingCompleteEventHandler(this.dgvEntries_DataBindingComplete);
             //
             // BankReconciliationForm
             //
