@@ -46,7 +46,6 @@ namespace FenneLor
             }
             try
             {
-                printDocument1.DefaultPageSettings.PaperSize = new PaperSize("Envelope #10", 950, 412);
                 printPreviewDialog1.ShowDialog();
             }
             catch (Exception ex)
@@ -140,6 +139,7 @@ namespace FenneLor
             //
             // printDocument1
             //
+            this.printDocument1.DefaultPageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Envelope #10", 950, 412);
             this.printDocument1.DocumentName = "Envelope";
             this.printDocument1.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this.printDocument1_PrintPage);
             //
