@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using FenneLor.Classes;
 using FenneLor.Properties;
 using Xunit;
@@ -25,6 +28,26 @@ namespace FenneLor.Tests
             Settings.Default.Reset();
             PdfFontSetup.EnsureFontResolver();
             return LicenseManager.PerformFullBackgroundValidationAsync();
+        }
+
+        /// <summary>
+        /// Runs the action while a WinForms timer closes each modal form it opens (message boxes
+        /// and ShowDialog block under Mono); returns the captions of those closed, in order.
+        /// </summary>
+        public static List<string> CloseDialogsDuring(Action action)
+        {
+            var captions = new List<string>();
+            using (var closer = new Timer { Interval = 50 })
+            {
+                closer.Tick += (s, e) =>
+                {
+                    Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                    if (modal != null) { captions.Add(modal.Text); modal.Close(); }
+                };
+                closer.Start();
+                action();
+            }
+            return captions;
         }
     }
 }
