@@ -19,16 +19,6 @@ namespace FenneLor.Tests
     {
         private const string ConnectionString = "Data Source=TranscationRecords.sdf;Persist Security Info=False";
 
-        private static void CloseDialogsDuring(Action action)
-        {
-            using (var closer = new Timer { Interval = 200 })
-            {
-                closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
-                closer.Start();
-                action();
-            }
-        }
-
         private static T Ctl<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];
@@ -160,7 +150,7 @@ namespace FenneLor.Tests
             int account = NewAccount(1000);
             using (var form = Shown<Records.BankReconciliationForm>())
             {
-                CloseDialogsDuring(() =>
+                TestSupport.CloseDialogsDuring(() =>
                 {
                     AddCheque(form, "2002", "12a");
                     AddEntry(form, "Cash Deposit", "");
@@ -183,7 +173,7 @@ namespace FenneLor.Tests
                 banks.SelectedIndex = 1;
                 banks.SelectedIndex = 0;
                 Assert.Equal("Balance: N/A", Ctl<Label>(form, "lblBalance").Text);
-                CloseDialogsDuring(() => AddEntry(form, "Cash Deposit", "500"));
+                TestSupport.CloseDialogsDuring(() => AddEntry(form, "Cash Deposit", "500"));
                 Assert.Equal(0, Scalar("SELECT COUNT(*) FROM GeneralEntries"));
                 Assert.Equal(1000m, Balance(account));
             }
@@ -218,7 +208,7 @@ namespace FenneLor.Tests
             using (var form = Shown<BackupForm>())
             {
                 Ctl<TextBox>(form, "txtFolder").Text = folder;
-                CloseDialogsDuring(() => Click(form, "btnBackup"));
+                TestSupport.CloseDialogsDuring(() => Click(form, "btnBackup"));
             }
             string copy = Directory.GetFiles(folder).Single();
             Assert.StartsWith("TranscationRecords_" + DateTime.Now.ToString("yyyy-MM-dd"), Path.GetFileName(copy));
@@ -250,7 +240,7 @@ namespace FenneLor.Tests
             var form = Shown<DefaultPrinter>();
             Assert.Equal(PrinterSettings.InstalledPrinters.Cast<string>(), Ctl<ListBox>(form, "lstPrinters").Items.Cast<string>());
             // Nothing saved yet: the system's default printer is the one shown as chosen.
-            CloseDialogsDuring(() => Click(form, "btnSave"));
+            TestSupport.CloseDialogsDuring(() => Click(form, "btnSave"));
             Assert.Equal(new PrinterSettings().PrinterName, Settings.Default.DefaultPrinterName);
         }
 

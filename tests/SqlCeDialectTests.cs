@@ -25,23 +25,12 @@ namespace FenneLor.Tests
 
         private static void SetUpDatabase()
         {
-            CloseDialogsDuring(() =>
+            TestSupport.CloseDialogsDuring(() =>
             {
                 new SqlCeVersionUpgrader().UpgradeIfNeeded();
                 new DatabaseSchemaSetup().EnsureSchemaReady();
                 DatabaseMigrator.RunAll();
             });
-        }
-
-        /// <summary>Message boxes block under Mono: a timer closes any the program shows.</summary>
-        private static void CloseDialogsDuring(Action action)
-        {
-            using (var closer = new Timer { Interval = 200 })
-            {
-                closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
-                closer.Start();
-                action();
-            }
         }
 
         private static object Scalar(string sql, string name = null, object value = null)
@@ -104,7 +93,7 @@ namespace FenneLor.Tests
             }
 
             // The conversion tells the user first.
-            CloseDialogsDuring(() => new DatabaseSchemaSetup().EnsureSchemaReady());
+            TestSupport.CloseDialogsDuring(() => new DatabaseSchemaSetup().EnsureSchemaReady());
 
             Assert.Equal(1, Scalar("SELECT PayeeID FROM PayeeBook WHERE PayeeName = @N", "@N", "Kept Payee"));
             Assert.Equal(0, Scalar("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = @T", "@T", "PayeeBook_Old"));
@@ -131,10 +120,10 @@ namespace FenneLor.Tests
         public void OlderSchema_WithRows_GetsCreatedOnStampedByGetDateFromTheMigrator()
         {
             UseEmptyDataFolder();
-            CloseDialogsDuring(() => new UpdateDatabaseSchema().UpdateDatabaseTables());
+            TestSupport.CloseDialogsDuring(() => new UpdateDatabaseSchema().UpdateDatabaseTables());
             SaveCheque("1001");
 
-            CloseDialogsDuring(DatabaseMigrator.RunAll);
+            TestSupport.CloseDialogsDuring(DatabaseMigrator.RunAll);
             SaveCheque("1002");
 
             Assert.Equal(DBNull.Value, Scalar("SELECT CreatedOn FROM OutgoingChequeRecords WHERE ChequeNo = @N", "@N", "1001"));
