@@ -150,7 +150,7 @@ namespace FenneLor.Tests
             int account = NewAccount(1000);
             using (var form = Shown<Records.BankReconciliationForm>())
             {
-                TestSupport.CloseDialogsDuring(() =>
+                TestSupport.AnswerDialogs(() =>
                 {
                     AddCheque(form, "2002", "12a");
                     AddEntry(form, "Cash Deposit", "");
@@ -173,7 +173,7 @@ namespace FenneLor.Tests
                 banks.SelectedIndex = 1;
                 banks.SelectedIndex = 0;
                 Assert.Equal("Balance: N/A", Ctl<Label>(form, "lblBalance").Text);
-                TestSupport.CloseDialogsDuring(() => AddEntry(form, "Cash Deposit", "500"));
+                TestSupport.AnswerDialogs(() => AddEntry(form, "Cash Deposit", "500"));
                 Assert.Equal(0, Scalar("SELECT COUNT(*) FROM GeneralEntries"));
                 Assert.Equal(1000m, Balance(account));
             }
@@ -208,7 +208,7 @@ namespace FenneLor.Tests
             using (var form = Shown<BackupForm>())
             {
                 Ctl<TextBox>(form, "txtFolder").Text = folder;
-                TestSupport.CloseDialogsDuring(() => Click(form, "btnBackup"));
+                TestSupport.AnswerDialogs(() => Click(form, "btnBackup"));
             }
             string copy = Directory.GetFiles(folder).Single();
             Assert.StartsWith("TranscationRecords_" + DateTime.Now.ToString("yyyy-MM-dd"), Path.GetFileName(copy));
@@ -240,7 +240,7 @@ namespace FenneLor.Tests
             var form = Shown<DefaultPrinter>();
             Assert.Equal(PrinterSettings.InstalledPrinters.Cast<string>(), Ctl<ListBox>(form, "lstPrinters").Items.Cast<string>());
             // Nothing saved yet: the system's default printer is the one shown as chosen.
-            TestSupport.CloseDialogsDuring(() => Click(form, "btnSave"));
+            TestSupport.AnswerDialogs(() => Click(form, "btnSave"));
             Assert.Equal(new PrinterSettings().PrinterName, Settings.Default.DefaultPrinterName);
         }
 

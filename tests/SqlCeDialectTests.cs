@@ -25,7 +25,7 @@ namespace FenneLor.Tests
 
         private static void SetUpDatabase()
         {
-            TestSupport.CloseDialogsDuring(() =>
+            TestSupport.AnswerDialogs(() =>
             {
                 new SqlCeVersionUpgrader().UpgradeIfNeeded();
                 new DatabaseSchemaSetup().EnsureSchemaReady();
@@ -93,7 +93,7 @@ namespace FenneLor.Tests
             }
 
             // The conversion tells the user first.
-            TestSupport.CloseDialogsDuring(() => new DatabaseSchemaSetup().EnsureSchemaReady());
+            TestSupport.AnswerDialogs(() => new DatabaseSchemaSetup().EnsureSchemaReady());
 
             Assert.Equal(1, Scalar("SELECT PayeeID FROM PayeeBook WHERE PayeeName = @N", "@N", "Kept Payee"));
             Assert.Equal(0, Scalar("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = @T", "@T", "PayeeBook_Old"));
@@ -120,10 +120,10 @@ namespace FenneLor.Tests
         public void OlderSchema_WithRows_GetsCreatedOnStampedByGetDateFromTheMigrator()
         {
             UseEmptyDataFolder();
-            TestSupport.CloseDialogsDuring(() => new UpdateDatabaseSchema().UpdateDatabaseTables());
+            TestSupport.AnswerDialogs(() => new UpdateDatabaseSchema().UpdateDatabaseTables());
             SaveCheque("1001");
 
-            TestSupport.CloseDialogsDuring(DatabaseMigrator.RunAll);
+            TestSupport.AnswerDialogs(DatabaseMigrator.RunAll);
             SaveCheque("1002");
 
             Assert.Equal(DBNull.Value, Scalar("SELECT CreatedOn FROM OutgoingChequeRecords WHERE ChequeNo = @N", "@N", "1001"));

@@ -25,29 +25,51 @@ namespace FenneLor.Tests
             string folder = Path.Combine(Path.GetTempPath(), "FenneLorTest_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             Environment.CurrentDirectory = folder;
+            // Mono resets only values already loaded, so one is read first.
+            _ = Settings.Default.IsFirstRun;
             Settings.Default.Reset();
             PdfFontSetup.EnsureFontResolver();
             return LicenseManager.PerformFullBackgroundValidationAsync();
         }
 
         /// <summary>
-        /// Runs the action while a WinForms timer closes each modal form it opens (message boxes
-        /// and ShowDialog block under Mono); returns the captions of those closed, in order.
+        /// Runs action while a timer answers each window opened modally (message boxes, dialogs;
+        /// they block under Mono): a file dialog gets fileName and Open, any other window the
+        /// button labelled press, or is closed. Returns the answered windows' captions.
         /// </summary>
-        public static List<string> CloseDialogsDuring(Action action)
+        public static List<string> AnswerDialogs(Action action, string press = null, string fileName = null)
         {
             var captions = new List<string>();
-            using (var closer = new Timer { Interval = 50 })
+            var answered = new HashSet<Form>();
+            using (var timer = new Timer { Interval = 100 })
             {
-                closer.Tick += (s, e) =>
+                timer.Tick += (s, e) =>
                 {
-                    Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-                    if (modal != null) { captions.Add(modal.Text); modal.Close(); }
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && answered.Add(f)).ToList())
+                    {
+                        captions.Add(dialog.Text);
+                        dialog.BeginInvoke((Action)(() => Answer(dialog, press, fileName)));
+                    }
                 };
-                closer.Start();
+                timer.Start();
                 action();
             }
             return captions;
+        }
+
+        private static void Answer(Form dialog, string press, string fileName)
+        {
+            // Mono's file dialog has its file name box beside the label "File name:".
+            Control label = dialog.Controls.Cast<Control>().FirstOrDefault(c => c is Label && c.Text == "File name:");
+            Control nameBox = dialog.Controls.Cast<Control>().FirstOrDefault(c => label != null && c.GetType() == typeof(ComboBox) && Math.Abs(c.Top - label.Top) < 15);
+            Button button = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text == press);
+            if (nameBox != null)
+            {
+                nameBox.Text = fileName;
+                dialog.AcceptButton.PerformClick();
+            }
+            else if (button != null) button.PerformClick();
+            else dialog.Close();
         }
     }
 }
