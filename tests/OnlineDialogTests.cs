@@ -110,6 +110,31 @@ namespace FenneLor.Tests
         }
 
         [Fact]
+        public void UpdateCheck_OffersOnlyANewerVersion()
+        {
+            // The check's own address reaches the stand-in through the proxy, as http_proxy does.
+            IWebProxy before = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + server.HttpPort);
+            var older = new StandInServer(FreePort(), FreePort(), "1.0.0.0", downloadUrl, null, null, received);
+            older.Start();
+            try
+            {
+                MainForm form = new MainForm();
+                typeof(MainForm).GetField("backupCompleted", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true);
+                var check = (ToolStripMenuItem)typeof(MainForm).GetField("checkForUpdateToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                Assert.Equal(new[] { "New Version Available" }, TestSupport.AnswerDialogs(() => check.PerformClick(), "No"));
+
+                WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + older.HttpPort);
+                Assert.Equal(new[] { "Up-to-Date!" }, TestSupport.AnswerDialogs(() => check.PerformClick()));
+            }
+            finally
+            {
+                older.Stop();
+                WebRequest.DefaultWebProxy = before;
+            }
+        }
+
+        [Fact]
         public void Refusals_EmptyNumber_EmptyMessage_RatesUnreachable()
         {
             using (SMSFORM sms = new SMSFORM())
