@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using FenneLor.Classes;
@@ -10,24 +9,14 @@ using FenneLor.Properties;
 using Xunit;
 
 // The tests share the working directory (the database is a relative file) and the settings.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+// One test thread: Mono's WinForms runs the continuations of forms' awaits on the thread that
+// used WinForms first, so every test runs on that one thread.
+[assembly: CollectionBehavior(CollectionBehavior.CollectionPerAssembly, MaxParallelThreads = 1)]
 
 namespace FenneLor.Tests
 {
     internal static class TestSupport
     {
-        /// <summary>
-        /// Mono's WinForms posts the continuation of every await in a form to the thread that used
-        /// WinForms first; so, before any test, one thread does and pumps messages for the run.
-        /// </summary>
-        [ModuleInitializer]
-        internal static void StartMessagePump()
-        {
-            var ready = new System.Threading.ManualResetEvent(false);
-            new System.Threading.Thread(() => { new Control().CreateControl(); ready.Set(); Application.Run(); }) { IsBackground = true }.Start();
-            ready.WaitOne();
-        }
-
         /// <summary>
         /// Starts as the program does, in a fresh empty data folder (the new working directory)
         /// with default settings and the PDF font resolver set: runs the start-up validation,
@@ -85,11 +74,4 @@ namespace FenneLor.Tests
             else dialog.Close();
         }
     }
-}
-
-namespace System.Runtime.CompilerServices
-{
-    // The attribute the compiler looks for; .NET Framework 4.8 does not have it.
-    [AttributeUsage(AttributeTargets.Method)]
-    internal sealed class ModuleInitializerAttribute : Attribute { }
 }
