@@ -51,7 +51,7 @@ namespace FenneLor.Tests
             List<string> log = Rows("SELECT Version, Description FROM DbMigrationLog");
             List<string> versions = Rows("SELECT TableName, Version FROM SchemaVersion");
 
-            Assert.Equal(LicenseValidationResult.ActivationRequired, await LicenseManager.PerformFullBackgroundValidationAsync());
+            Assert.Equal(LicenseValidationResult.ActivationRequired, TestSupport.Validate());
 
             Assert.Equal(schema, Schema());
             Assert.Equal(log, Rows("SELECT Version, Description FROM DbMigrationLog"));

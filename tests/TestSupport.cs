@@ -9,8 +9,8 @@ using FenneLor.Properties;
 using Xunit;
 
 // The tests share the working directory (the database is a relative file) and the settings.
-// One test thread: Mono's WinForms runs the continuations of forms' awaits on the thread that
-// used WinForms first, so every test runs on that one thread.
+// One test thread (with xunit.runner.json): Mono's WinForms runs the continuations of forms'
+// awaits on the thread that used WinForms first, so every test runs on that one thread.
 [assembly: CollectionBehavior(CollectionBehavior.CollectionPerAssembly, MaxParallelThreads = 1)]
 
 namespace FenneLor.Tests
@@ -31,8 +31,15 @@ namespace FenneLor.Tests
             _ = Settings.Default.IsFirstRun;
             Settings.Default.Reset();
             PdfFontSetup.EnsureFontResolver();
-            return LicenseManager.PerformFullBackgroundValidationAsync();
+            return Task.FromResult(Validate());
         }
+
+        /// <summary>
+        /// The start-up validation, waited for off the test's thread so the test goes on on its
+        /// own thread, the one that pumps the forms' messages.
+        /// </summary>
+        public static LicenseValidationResult Validate() =>
+            Task.Run(LicenseManager.PerformFullBackgroundValidationAsync).GetAwaiter().GetResult();
 
         /// <summary>
         /// Runs action while a timer answers each window opened modally (message boxes, dialogs;
