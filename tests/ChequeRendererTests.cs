@@ -48,11 +48,12 @@ namespace FenneLor.Tests
             }
         }
 
+        // Above the ink is the font's leading, which varies with the machine's fonts and libgdiplus.
         private static void AssertStartsAt(Rectangle ink, float x, float y)
         {
             Assert.False(ink.IsEmpty);
             Assert.InRange(ink.Left - x, 0f, 2f);
-            Assert.InRange(ink.Top - y, 0f, 2f);
+            Assert.InRange(ink.Top - y, 0f, 4f);
         }
 
         [Fact]

@@ -146,14 +146,43 @@ namespace FenneLor.Tests
             form.PayeeComboBox.Text = "Babar Traders";
             Bitmap otherPayee = PrintedPage("printDocument1_PrintPage", "printDocument1");
 
-            // Meezan is not migrated and has earlier positions, which the renderer uses.
+            // Meezan is not migrated and has earlier positions, which the renderer uses. Above the
+            // ink is the font's leading, which varies with the machine's fonts and libgdiplus.
             ChequeTemplate mz = ChequeTemplateRegistry.GetByDisplayName("Meezan Bank Limited.");
             Rectangle words = Ink(amount, open), payee = Ink(open, otherPayee);
             Assert.InRange(words.Left - mz.LegacyWords.Value.X, 0, 3);
-            Assert.InRange(words.Top - mz.LegacyWords.Value.Y, 0, 3);
+            Assert.InRange(words.Top - mz.LegacyWords.Value.Y, 0, 4);
             Assert.True(words.Right > mz.LegacyFigures.Value.X); // the figures too
             Assert.InRange(payee.Left - mz.LegacyPayee.Value.X, 0, 3);
-            Assert.InRange(payee.Top - mz.LegacyPayee.Value.Y, 0, 3);
+            Assert.InRange(payee.Top - mz.LegacyPayee.Value.Y, 0, 4);
+        }
+
+        /// <summary>Where a black square chosen as the company stamp lands on the printed front.</summary>
+        private Rectangle StampInk()
+        {
+            string stamp = Path.GetFullPath("stamp.png");
+            using (var image = new Bitmap(60, 60))
+            {
+                using (Graphics g = Graphics.FromImage(image)) g.Clear(Color.Black);
+                image.Save(stamp);
+            }
+            Settings.Default.SelectedStamp = stamp;
+            form.UseStamp = false;
+            Bitmap without = PrintedPage("printDocument1_PrintPage", "printDocument1");
+            form.UseStamp = true;
+            return Ink(PrintedPage("printDocument1_PrintPage", "printDocument1"), without);
+        }
+
+        [Fact]
+        public async Task StampKeepsItsPlaceOnACashCrossedCheque()
+        {
+            await OpenAsync();
+            Fill("Meezan Bank Limited.", "Ali Traders", "2500");
+            Rectangle upright = StampInk();
+            form.CashCrossCheckBox2.Checked = true;
+
+            Assert.False(upright.IsEmpty);
+            Assert.Equal(upright, StampInk());
         }
 
         /// <summary>The ink of the back of the cheque with one of its four lines filled.</summary>
@@ -206,11 +235,14 @@ namespace FenneLor.Tests
         }
 
         /// <summary>
-        /// Writes a sheet with two cheques and a blank row between them, runs the batch menu on it
-        /// and returns the payees of the cheques it sent to print (the jobs are cancelled).
+        /// Writes a sheet with the given rows (by default two cheques and a blank row between them),
+        /// runs the batch menu on it and returns the bank and payee of each cheque it sent to print
+        /// (the jobs are cancelled).
         /// </summary>
-        private List<string> RunBatch(string menuItem, string press)
+        private List<string> RunBatch(string menuItem, string press, params object[][] rows)
         {
+            if (rows.Length == 0)
+                rows = new[] { new object[] { "MBL", "2024-03-05", "", "", "", "0", "Ali Traders", "2500" }, new object[0], new object[] { "BAHL", "2024-03-06", "", "", "", "0", "Babar Traders", "3000" } };
             string[] columns = { "Bank", "Date", "Account", "Chequebook", "ChequeNo", "CompanyStamp", "Payee", "Amount", "Remarks",
                 "CashWithdrawalOnly", "ClearingOnly", "OpenPayee", "OpenAmount", "ACPayeeOnly", "CashCrossOnly", "BearersCross", "PrintCounter" };
             string path = Path.GetFullPath("batch.xlsx");
@@ -218,13 +250,17 @@ namespace FenneLor.Tests
             {
                 ExcelWorksheet ws = package.Workbook.Worksheets.Add("Batch");
                 for (int c = 0; c < columns.Length; c++) ws.Cells[1, c + 1].Value = columns[c];
-                ws.Cells[2, 1].LoadFromArrays(new[] { new object[] { "MBL", "2024-03-05", "", "", "", "0", "Ali Traders", "2500" } });
-                ws.Cells[4, 1].LoadFromArrays(new[] { new object[] { "BAHL", "2024-03-06", "", "", "", "0", "Babar Traders", "3000" } });
+                for (int r = 0; r < rows.Length; r++)
+                    if (rows[r].Length > 0) ws.Cells[r + 2, 1].LoadFromArrays(new[] { rows[r] });
                 package.SaveAs(new FileInfo(path));
             }
 
             var printed = new List<string>();
-            Field<PrintDocument>("printDocument1").BeginPrint += (s, e) => { printed.Add(form.PayeeComboBox.Text); e.Cancel = true; };
+            Field<PrintDocument>("printDocument1").BeginPrint += (s, e) =>
+            {
+                printed.Add(form.BankListGroupedComboBox.Text + " " + form.PayeeComboBox.Text);
+                e.Cancel = true;
+            };
             TestSupport.AnswerDialogs(() => Field<ToolStripMenuItem>(menuItem).PerformClick(), press, path);
             return printed;
         }
@@ -237,8 +273,21 @@ namespace FenneLor.Tests
             await OpenAsync();
             Settings.Default.DoNotAsk = true;
 
-            Assert.Equal(new[] { "Ali Traders", "Babar Traders" }, RunBatch(menuItem, null));
+            Assert.Equal(new[] { "Meezan Bank Limited. Ali Traders", "Bank Al-Habib Limited. Babar Traders" }, RunBatch(menuItem, null));
             Assert.False(Settings.Default.DoNotAsk);
+        }
+
+        // Bank code TTG selects the registry's name for that bank, not the previous row's bank.
+        [Theory]
+        [InlineData("batchPrintToolStripMenuItem")]
+        [InlineData("batchPrintAdvancedToolStripMenuItem")]
+        public async Task BatchSelectsTheBankOfATtgRow(string menuItem)
+        {
+            await OpenAsync();
+            Settings.Default.DoNotAsk = true;
+
+            Assert.Equal(new[] { "Tip Top Garments. Tariq Traders" },
+                RunBatch(menuItem, null, new object[] { "TTG", "2024-03-07", "", "", "", "0", "Tariq Traders", "4000" }));
         }
 
         [Fact]
@@ -246,7 +295,7 @@ namespace FenneLor.Tests
         {
             await OpenAsync();
 
-            Assert.Equal(new[] { "Ali Traders" }, RunBatch("batchPrintToolStripMenuItem", "No"));
+            Assert.Equal(new[] { "Meezan Bank Limited. Ali Traders" }, RunBatch("batchPrintToolStripMenuItem", "No"));
             Assert.False(Settings.Default.Btn_No);
         }
     }

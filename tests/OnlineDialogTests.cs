@@ -154,7 +154,7 @@ namespace FenneLor.Tests
             using (CurrencyConverterForm converter = new CurrencyConverterForm())
             {
                 converter.Show();
-                PumpUntil(() => messageBoxes.Count == 3);
+                PumpUntil(() => Get<System.Windows.Forms.Label>(converter, "lblResult").Text == "Rates are not available.");
                 Assert.False(Get<Button>(converter, "btnConvert").Enabled);
             }
 
@@ -191,30 +191,12 @@ namespace FenneLor.Tests
         // lets the form finish what the click started.
         private void Click(Form form, string button)
         {
-            using (System.Windows.Forms.Timer closer = MessageBoxCloser())
-                Get<Button>(form, button).PerformClick();
-        }
-
-        private System.Windows.Forms.Timer MessageBoxCloser()
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form open in Application.OpenForms)
-                    if (open.GetType().Name == "MessageBoxForm")
-                    {
-                        messageBoxes.Add(open.Text);
-                        open.Close();
-                        break;
-                    }
-            };
-            timer.Start();
-            return timer;
+            messageBoxes.AddRange(TestSupport.AnswerDialogs(() => Get<Button>(form, button).PerformClick()));
         }
 
         private void PumpUntil(Func<bool> done)
         {
-            using (MessageBoxCloser())
+            messageBoxes.AddRange(TestSupport.AnswerDialogs(() =>
             {
                 DateTime until = DateTime.Now.AddSeconds(15);
                 while (!done() && DateTime.Now < until)
@@ -222,7 +204,7 @@ namespace FenneLor.Tests
                     Application.DoEvents();
                     Thread.Sleep(10);
                 }
-            }
+            }));
         }
 
         private static int FreePort()

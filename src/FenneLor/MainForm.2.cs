@@ -873,7 +873,7 @@ namespace FenneLor
                                 BankListGroupedComboBox.Text = "Telenor Microfinance Bank.";
                                 break;
                             case "TTG":
-                                BankListGroupedComboBox.Text = "Northwind Apparel.";
+                                BankListGroupedComboBox.Text = "Tip Top Garments.";
                                 break;
 
                             default:

@@ -155,7 +155,7 @@ namespace FenneLor
                             BankListGroupedComboBox.Text = "Telenor Microfinance Bank.";
                             break;
                         case "TTG":
-                            BankListGroupedComboBox.Text = "Bluebird Apparel.";
+                            BankListGroupedComboBox.Text = "Tip Top Garments.";
                             break;
                         default:
                             // An unknown code only warns; the row still prints with whatever bank

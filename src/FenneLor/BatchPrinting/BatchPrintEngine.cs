@@ -42,7 +42,7 @@ namespace FenneLor.BatchPrinting
             {"NBP", "National Bank of Pakistan."},
             {"ABPL", "Al-Baraka Bank Pakistan Limited."},
             {"TMB", "Telenor Microfinance Bank."},
-            {"TTG", "Northwind Apparel."}
+            {"TTG", "Tip Top Garments."}
         };
 
         /// <summary>

@@ -26,7 +26,8 @@ namespace FenneLor.ChequeSystem
 
         /// <summary>
         /// Draws the image file at base + the saved offset (plus the bank's own X/Y when asked),
-        /// in the page unit the renderer has set (mm), at resX x resY dots per inch.
+        /// in the page unit the renderer has set (mm), at resX x resY dots per inch, upright: a rotation
+        /// left by an earlier step (A/C payee, cash cross) is cleared first.
         /// Nothing is drawn when no image is chosen or the file is gone.
         /// </summary>
         private static void DrawImage(PrintPageEventArgs e, string path, float resX, float resY, int baseX, int baseY,
@@ -45,6 +46,7 @@ namespace FenneLor.ChequeSystem
             using (Bitmap image = new Bitmap(path))
             {
                 image.SetResolution(resX, resY);
+                e.Graphics.ResetTransform();
                 e.Graphics.DrawImage(image, x, y);
             }
         }

@@ -8,7 +8,7 @@ namespace FenneLor.Properties
     /// (bank prefix + suffix, e.g. "MZ_Flip_X") are registered in the constructor from the
     /// lists below and read through the indexer. A key that is not defined throws.
     /// </summary>
-    internal sealed partial class Settings : ApplicationSettingsBase
+    internal sealed class Settings : ApplicationSettingsBase
     {
         // The settings prefixes of the 25 banks, in the order of MainForm.GetBankPrefix(int).
         private static readonly string[] BankPrefixes =
@@ -311,6 +311,192 @@ namespace FenneLor.Properties
         {
             get { return ((bool)(this["Sign3Selected"])); }
             set { this["Sign3Selected"] = value; }
+        }
+
+        // ==================== Default bank ====================
+
+        // The bank display name MainForm preselects; set by DefaultBankForm.
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string DefaultBank
+        {
+            get { return ((string)(this["DefaultBank"])); }
+            set { this["DefaultBank"] = value; }
+        }
+
+        // ==================== Print setup ====================
+        // Keys written by the print setup dialogs (DefaultPrinter, Form7, StyleForm, Tools.SetStampForm)
+        // and read by MainForm when it prints.
+
+        // Empty means the system's default printer.
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string DefaultPrinterName
+        {
+            get { return ((string)(this["DefaultPrinterName"])); }
+            set { this["DefaultPrinterName"] = value; }
+        }
+
+        // The four margins are in hundredths of an inch, as System.Drawing.Printing.Margins.
+        [UserScopedSetting]
+        [DefaultSettingValue("0")]
+        public int MarginLeft
+        {
+            get { return ((int)(this["MarginLeft"])); }
+            set { this["MarginLeft"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("0")]
+        public int MarginRight
+        {
+            get { return ((int)(this["MarginRight"])); }
+            set { this["MarginRight"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("0")]
+        public int MarginTop
+        {
+            get { return ((int)(this["MarginTop"])); }
+            set { this["MarginTop"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("0")]
+        public int MarginBottom
+        {
+            get { return ((int)(this["MarginBottom"])); }
+            set { this["MarginBottom"] = value; }
+        }
+
+        // Printed before and after the amount text (ChequeRenderer's "Not Over Rs. ..." line); empty
+        // prints the amount plainly.
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string AmountPrefix
+        {
+            get { return ((string)(this["AmountPrefix"])); }
+            set { this["AmountPrefix"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string AmountSuffix
+        {
+            get { return ((string)(this["AmountSuffix"])); }
+            set { this["AmountSuffix"] = value; }
+        }
+
+        // Printed before the template's own cross text; empty prints that text alone.
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string CrossString
+        {
+            get { return ((string)(this["CrossString"])); }
+            set { this["CrossString"] = value; }
+        }
+
+        // The resolution (dots per inch) the stamp and signature images are printed at: a higher
+        // value prints the same image smaller.
+        [UserScopedSetting]
+        [DefaultSettingValue("300")]
+        public float StampResX
+        {
+            get { return ((float)(this["StampResX"])); }
+            set { this["StampResX"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("300")]
+        public float StampResY
+        {
+            get { return ((float)(this["StampResY"])); }
+            set { this["StampResY"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("300")]
+        public float SignResX
+        {
+            get { return ((float)(this["SignResX"])); }
+            set { this["SignResX"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("300")]
+        public float SignResY
+        {
+            get { return ((float)(this["SignResY"])); }
+            set { this["SignResY"] = value; }
+        }
+
+        // ==================== Online dialogs ====================
+        // Settings of the online dialogs (Feedback, SMSFORM, CurrencyConverterForm). The defaults are
+        // the addresses of the stand-in server (stubs/Servers) on this machine.
+
+        [UserScopedSetting]
+        [DefaultSettingValue("127.0.0.1")]
+        public string FeedbackSmtpHost
+        {
+            get { return ((string)(this["FeedbackSmtpHost"])); }
+            set { this["FeedbackSmtpHost"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("2525")]
+        public int FeedbackSmtpPort
+        {
+            get { return ((int)(this["FeedbackSmtpPort"])); }
+            set { this["FeedbackSmtpPort"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("feedback@127.0.0.1")]
+        public string FeedbackRecipient
+        {
+            get { return ((string)(this["FeedbackRecipient"])); }
+            set { this["FeedbackRecipient"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("http://127.0.0.1:8765/sms")]
+        public string SmsApiUrl
+        {
+            get { return ((string)(this["SmsApiUrl"])); }
+            set { this["SmsApiUrl"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("sms@127.0.0.1")]
+        public string SmsEmail
+        {
+            get { return ((string)(this["SmsEmail"])); }
+            set { this["SmsEmail"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("stand-in")]
+        public string SmsKey
+        {
+            get { return ((string)(this["SmsKey"])); }
+            set { this["SmsKey"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("FenneLor")]
+        public string SmsMask
+        {
+            get { return ((string)(this["SmsMask"])); }
+            set { this["SmsMask"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("http://127.0.0.1:8765/rates")]
+        public string CurrencyRatesUrl
+        {
+            get { return ((string)(this["CurrencyRatesUrl"])); }
+            set { this["CurrencyRatesUrl"] = value; }
         }
     }
 }
