@@ -3,7 +3,8 @@
 // through Mono.Data.Sqlite. The program's SQL stays in SQL CE's dialect; this file translates it:
 // INT IDENTITY(1,1) PRIMARY KEY, GETDATE(), sp_rename 'a', 'b', @@IDENTITY,
 // INFORMATION_SCHEMA.TABLES / .COLUMNS, [bracketed] names, case-insensitive text columns, and
-// ALTER TABLE ... ADD of a column whose default is GETDATE(). Values come back as SQL CE's types
+// ALTER TABLE ... ADD of a column whose default is GETDATE(); like SQL CE it refuses the COLUMN
+// keyword after ADD, which SQLite would take. Values come back as SQL CE's types
 // (INT Int32, BIGINT Int64, DECIMAL/NUMERIC/MONEY decimal, BIT bool, DATETIME DateTime,
 // NVARCHAR/NTEXT string, COUNT(*) and other whole-number expressions Int32).
 using System;
@@ -103,7 +104,12 @@ namespace System.Data.SqlServerCe
     public sealed class SqlCeCommand : IDisposable
     {
         private static readonly Regex AlterAdd = new Regex(
-            @"^\s*ALTER\s+TABLE\s+(\[[^\]]+\]|\w+)\s+ADD\s+(?:COLUMN\s+)?(.*\bGETDATE\s*\(\s*\).*)$",
+            @"^\s*ALTER\s+TABLE\s+(\[[^\]]+\]|\w+)\s+ADD\s+(.*\bGETDATE\s*\(\s*\).*)$",
+            RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+        // T-SQL's ADD takes the column definition straight after it; SQL CE fails to parse COLUMN.
+        private static readonly Regex AddColumnKeyword = new Regex(
+            @"^\s*ALTER\s+TABLE\s+(?:\[[^\]]+\]|\w+)\s+ADD\s+(COLUMN)\b",
             RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
         private readonly string commandText;
@@ -120,6 +126,10 @@ namespace System.Data.SqlServerCe
 
         public int ExecuteNonQuery()
         {
+            Match keyword = AddColumnKeyword.Match(commandText);
+            if (keyword.Success)
+                throw new SqlCeException("There was an error parsing the query. [ Token line number = 1,Token line offset = "
+                    + (keyword.Groups[1].Index + 1) + ",Token in error = COLUMN ]", 25501, null);
             return SqlCeException.Run(() =>
             {
                 Match add = AlterAdd.Match(commandText);

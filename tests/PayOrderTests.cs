@@ -34,5 +34,16 @@ namespace FenneLor.Tests
             Assert.True(PayOrderProfileRepository.Delete(id));
             Assert.Null(PayOrderProfileRepository.GetById(id));
         }
+
+        [Fact]
+        public async Task SavingAProfileWhoseRowIsGone_GivesNoId()
+        {
+            await TestSupport.StartInNewDataFolderAsync();
+            var profile = new PayOrderProfile { ProfileName = "Rent" };
+            profile.Id = PayOrderProfileRepository.Save(profile);
+            Assert.True(PayOrderProfileRepository.Delete(profile.Id));
+
+            Assert.Equal(0, PayOrderProfileRepository.Save(profile));
+        }
     }
 }

@@ -179,6 +179,37 @@ namespace FenneLor.Tests
             }
         }
 
+        [Fact]
+        public async Task BankReconciliationReport_ShowsTheChosenBanksAccount_WhenAnotherBankHasItsNumber()
+        {
+            await TestSupport.StartInNewDataFolderAsync();
+            NewAccount(1000);
+            Scalar("INSERT INTO Banks (BankName) VALUES ('Allied Bank Limited.')");
+            Scalar("INSERT INTO Accounts (BankID, AccountNumber, Balance) VALUES (2, '0101-234', 700)");
+            using (var report = Shown<Reports.BankReconciliationReportForm>())
+            {
+                Ctl<ComboBox>(report, "cmbBank").SelectedItem = "Allied Bank Limited.";
+                Assert.Equal(700m, Figure(report, "openingBalance"));
+            }
+        }
+
+        [Fact]
+        public async Task BankReconciliationReport_AnAccountRemovedMeanwhileShowsNoFigures()
+        {
+            await TestSupport.StartInNewDataFolderAsync();
+            NewAccount(1000);
+            Scalar("INSERT INTO Accounts (BankID, AccountNumber, Balance) VALUES (1, '0202-345', 500)");
+            using (var report = Shown<Reports.BankReconciliationReportForm>())
+            {
+                Ctl<ComboBox>(report, "cmbBank").SelectedItem = Bank;
+                Assert.Equal(1000m, Figure(report, "openingBalance"));
+                // Removed in the accounts setup while the report is open.
+                Scalar("DELETE FROM Accounts WHERE AccountNumber = '0202-345'");
+                Ctl<ComboBox>(report, "cmbAccount").SelectedIndex = 1;
+                Assert.Equal(0m, Figure(report, "openingBalance"));
+            }
+        }
+
         // ==================== Outgoing cheques, backup ====================
 
         [Fact]

@@ -131,6 +131,58 @@ namespace FenneLor.Tests
             Assert.True(Math.Abs((created - DateTime.Now).TotalMinutes) < 5);
         }
 
+        [Fact]
+        public void OldPayeeBook_WhoseCopyFails_KeepsItsPayeesUnderItsName()
+        {
+            foreach (Action setUp in new Action[] { () => new DatabaseSchemaSetup().EnsureSchemaReady(), () => new UpdateDatabaseSchema().UpdateDatabaseTables() })
+            {
+                UseEmptyDataFolder();
+                // An old PayeeBook whose names are not in a PayeeName column: the copy fails
+                // after the new table was made.
+                Scalar("CREATE TABLE PayeeBook (ID INT IDENTITY(1,1) PRIMARY KEY, Name NVARCHAR(255))");
+                Scalar("INSERT INTO PayeeBook (Name) VALUES ('Kept Payee')");
+
+                TestSupport.AnswerDialogs(setUp);
+
+                Assert.Equal(1, Scalar("SELECT COUNT(*) FROM PayeeBook WHERE Name = 'Kept Payee'"));
+                Assert.Equal(0, Scalar("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'PayeeBook_Old'"));
+            }
+        }
+
+        [Fact]
+        public void OldChequeRecords_WithARowLackingAPayee_StayUnderTheirName()
+        {
+            foreach (Action setUp in new Action[] { () => new DatabaseSchemaSetup().EnsureSchemaReady(), () => new UpdateDatabaseSchema().UpdateDatabaseTables() })
+            {
+                UseEmptyDataFolder();
+                Scalar(@"CREATE TABLE OutgoingChequeRecords (ID INT IDENTITY(1,1) PRIMARY KEY, BankName NVARCHAR(255), Date NVARCHAR(50),
+                    AccountNo NVARCHAR(255), Chequebook NVARCHAR(255), ChequeNo NVARCHAR(255), Payee NVARCHAR(255), Amount DECIMAL(18,2), Remarks NVARCHAR(1000))");
+                Scalar("INSERT INTO OutgoingChequeRecords (BankName, Date, AccountNo, Chequebook, ChequeNo, Payee, Amount) VALUES ('HBL', '05/03/2021', '0101', 'Book A', '1001', 'Ali Traders', 500)");
+                Scalar("INSERT INTO OutgoingChequeRecords (BankName, Date, AccountNo, Chequebook, ChequeNo, Amount) VALUES ('HBL', '06/03/2021', '0101', 'Book A', '1002', 700)");
+
+                // The copy stops at the row without a payee.
+                TestSupport.AnswerDialogs(setUp);
+
+                Assert.Equal(2, Scalar("SELECT COUNT(*) FROM OutgoingChequeRecords"));
+                Assert.Equal("nvarchar", Scalar("SELECT DATA_TYPE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 'OutgoingChequeRecords' AND COLUMN_NAME = 'Date'"));
+                Assert.Equal(0, Scalar("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'OutgoingChequeRecords_Old'"));
+            }
+        }
+
+        [Fact]
+        public void MigrationWhoseTableIsMissing_IsNotRecorded_AndRunsOnceTheTableIsThere()
+        {
+            UseEmptyDataFolder();
+            // Before the schema setup there is no UserRightsTable for version 3 to alter.
+            DatabaseMigrator.RunAll();
+            Assert.Equal(2, Scalar("SELECT MAX(Version) FROM DbMigrationLog"));
+
+            SetUpDatabase();
+
+            Assert.Equal(1, Scalar("SELECT COUNT(*) FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 'UserRightsTable' AND COLUMN_NAME = 'enablesmschkbox'"));
+            Assert.Equal(4, Scalar("SELECT MAX(Version) FROM DbMigrationLog"));
+        }
+
         private static void SaveCheque(string chequeNo)
         {
             using (var conn = new SqlCeConnection(ConnectionString))

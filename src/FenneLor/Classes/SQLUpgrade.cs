@@ -30,6 +30,8 @@ namespace FenneLor.Classes
             }
             catch (Exception ex)
             {
+                MessageBox.Show("Database upgrade to SQL Compact 4.0 failed: " + ex.Message, "Upgrade Failed",
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

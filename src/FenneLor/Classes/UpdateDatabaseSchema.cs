@@ -101,8 +101,16 @@ namespace FenneLor.Classes
                 }
                 catch (Exception ex)
                 {
-                    // If anything goes wrong, attempt to restore the original table.
-                    try { new SqlCeCommand("sp_rename 'PayeeBook_Old', 'PayeeBook'", conn).ExecuteNonQuery(); } catch { }
+                    // If anything goes wrong, attempt to restore the original table. A new PayeeBook
+                    // already made holds the name, so it is dropped first, but only while the old
+                    // table is kept as the backup.
+                    try
+                    {
+                        if (TableExists("PayeeBook_Old", conn) && ColumnExists("PayeeBook", "PayeeID", conn))
+                            new SqlCeCommand("DROP TABLE PayeeBook", conn).ExecuteNonQuery();
+                        new SqlCeCommand("sp_rename 'PayeeBook_Old', 'PayeeBook'", conn).ExecuteNonQuery();
+                    }
+                    catch { }
                     // A new exception is thrown with only the message text, so the original stack
                     // trace is lost; the outer handler in UpdateDatabaseTables shows this message.
                     throw new Exception("PayeeBook data migration failed. Original table has been restored. Error: " + ex.Message);
@@ -126,7 +134,7 @@ namespace FenneLor.Classes
         /// </summary>
         private void EnsureAllTablesExist(SqlCeConnection conn)
         {
-            Action<string> executeSql = (sql) => new SqlCeCommand(sql, conn).ExecuteNonQuery();
+            Action<string> executeSql = (sql) => { using (var cmd = new SqlCeCommand(sql, conn)) cmd.ExecuteNonQuery(); };
 
             if (!TableExists("Banks", conn)) executeSql("CREATE TABLE Banks (BankID INT IDENTITY(1,1) PRIMARY KEY, BankName NVARCHAR(255) NOT NULL)");
             if (!TableExists("Accounts", conn)) executeSql("CREATE TABLE Accounts (AccountID INT IDENTITY(1,1) PRIMARY KEY, BankID INT, AccountNumber NVARCHAR(100), Balance DECIMAL(18,2) DEFAULT 0)");
@@ -280,10 +288,17 @@ namespace FenneLor.Classes
             catch (Exception ex)
             {
                 MessageBox.Show("CRITICAL ERROR: Data migration failed. Please contact support.\n\nError: " + ex.Message, "Database Update Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                // Restoring by rename only works if the new table has not already taken the
-                // original name; any error here is swallowed so the original exception is rethrown
-                // unchanged.
-                try { new SqlCeCommand("sp_rename 'OutgoingChequeRecords_Old', 'OutgoingChequeRecords'", conn).ExecuteNonQuery(); } catch { }
+                // Restoring by rename only works once the new table no longer holds the original
+                // name, so a new (DATETIME) table is dropped first, but only while the old table is
+                // kept as the backup; any error here is swallowed so the original exception is
+                // rethrown unchanged.
+                try
+                {
+                    if (TableExists("OutgoingChequeRecords_Old", conn) && TableExists("OutgoingChequeRecords", conn) && !IsDateColumnString(conn))
+                        new SqlCeCommand("DROP TABLE OutgoingChequeRecords", conn).ExecuteNonQuery();
+                    new SqlCeCommand("sp_rename 'OutgoingChequeRecords_Old', 'OutgoingChequeRecords'", conn).ExecuteNonQuery();
+                }
+                catch { }
                 // The exception is rethrown so UpdateDatabaseTables shows its own error, and the
                 // schema version is not raised to 2.
                 throw;

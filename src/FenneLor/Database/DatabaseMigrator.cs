@@ -28,21 +28,15 @@ namespace FenneLor.Database
 
                     try
                     {
-                        // When a migration fails, it is still logged with a PARTIAL suffix.
-                        // Because the log key is Version, that version will not be retried on
-                        // later runs.
                         ApplyMigration(migration);
                         RecordMigration(migration.Version, migration.Description);
                     }
                     catch (Exception)
                     {
-                        // If recording the partial entry also fails, the version stays unlogged
-                        // and the migration is attempted again on the next start.
-                        try
-                        {
-                            RecordMigration(migration.Version, migration.Description + " [PARTIAL]");
-                        }
-                        catch { }
+                        // A failed migration is not logged, and none after it runs, so that the
+                        // highest logged version stays below it and it is attempted again on the
+                        // next start.
+                        break;
                     }
                 }
             }
@@ -129,7 +123,7 @@ namespace FenneLor.Database
 
         /// <summary>
         /// Each migration uses its own connection. There is no transaction, so statements that
-        /// succeed before a failure stay applied.
+        /// succeed before a failure stay applied, and are met as already there when it runs again.
         /// </summary>
         private static void ApplyMigration(Migration migration)
         {
@@ -142,16 +136,28 @@ namespace FenneLor.Database
                     {
                         using (var cmd = new System.Data.SqlServerCe.SqlCeCommand(sql, conn))
                         {
-                            // A SQL CE error in one statement is skipped, so ApplyMigration only
-                            // fails on non-SQL exceptions or connection errors.
                             cmd.ExecuteNonQuery();
                         }
                     }
-                    catch (System.Data.SqlServerCe.SqlCeException)
+                    catch (System.Data.SqlServerCe.SqlCeException ex)
                     {
-                        // idempotent ops may throw — continue to next statement  
+                        // A table or column that is already there makes a repeated statement
+                        // throw; continue to the next statement. Any other error fails the
+                        // migration.
+                        var add = System.Text.RegularExpressions.Regex.Match(sql, @"^ALTER TABLE (\w+) ADD (\w+)");
+                        if (!ex.Message.Contains("already exists") && !(add.Success && ColumnExists(conn, add.Groups[1].Value, add.Groups[2].Value))) throw;
                     }
                 }
+            }
+        }
+
+        private static bool ColumnExists(System.Data.SqlServerCe.SqlCeConnection conn, string tableName, string columnName)
+        {
+            using (var cmd = new System.Data.SqlServerCe.SqlCeCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @TableName AND COLUMN_NAME = @ColumnName", conn))
+            {
+                cmd.Parameters.AddWithValue("@TableName", tableName);
+                cmd.Parameters.AddWithValue("@ColumnName", columnName);
+                return (int)cmd.ExecuteScalar() > 0;
             }
         }
 
@@ -230,16 +236,16 @@ namespace FenneLor.Database
                     Description = "Add 10 missing user rights columns to UserRightsTable",
                     SqlStatements = new List<string>
                     {
-                        "ALTER TABLE UserRightsTable ADD COLUMN transactionrecordschkbox BIT DEFAULT 0",
-                        "ALTER TABLE UserRightsTable ADD COLUMN envelopechkbox BIT DEFAULT 0",
-                        "ALTER TABLE UserRightsTable ADD COLUMN restorechkbox BIT DEFAULT 0",
-                        "ALTER TABLE UserRightsTable ADD COLUMN signsetupchkbox BIT DEFAULT 0",
-                        "ALTER TABLE UserRightsTable ADD COLUMN signreschkbox BIT DEFAULT 0",
-                        "ALTER TABLE UserRightsTable ADD COLUMN backupreminderchkbox BIT DEFAULT 0",
-                        "ALTER TABLE UserRightsTable ADD COLUMN accountingyearchkbox BIT DEFAULT 0",
-                        "ALTER TABLE UserRightsTable ADD COLUMN audittrailchkbox BIT DEFAULT 0",
-                        "ALTER TABLE UserRightsTable ADD COLUMN personalpreferencechkbox BIT DEFAULT 0",
-                        "ALTER TABLE UserRightsTable ADD COLUMN enablesmschkbox BIT DEFAULT 0"
+                        "ALTER TABLE UserRightsTable ADD transactionrecordschkbox BIT DEFAULT 0",
+                        "ALTER TABLE UserRightsTable ADD envelopechkbox BIT DEFAULT 0",
+                        "ALTER TABLE UserRightsTable ADD restorechkbox BIT DEFAULT 0",
+                        "ALTER TABLE UserRightsTable ADD signsetupchkbox BIT DEFAULT 0",
+                        "ALTER TABLE UserRightsTable ADD signreschkbox BIT DEFAULT 0",
+                        "ALTER TABLE UserRightsTable ADD backupreminderchkbox BIT DEFAULT 0",
+                        "ALTER TABLE UserRightsTable ADD accountingyearchkbox BIT DEFAULT 0",
+                        "ALTER TABLE UserRightsTable ADD audittrailchkbox BIT DEFAULT 0",
+                        "ALTER TABLE UserRightsTable ADD personalpreferencechkbox BIT DEFAULT 0",
+                        "ALTER TABLE UserRightsTable ADD enablesmschkbox BIT DEFAULT 0"
                     }
                 },
                 new Migration
@@ -248,7 +254,7 @@ namespace FenneLor.Database
                     Description = "Add CreatedOn timestamp to OutgoingChequeRecords (voucher creation date, auto-stamped by DEFAULT GETDATE())",
                     SqlStatements = new List<string>
                     {
-                        "ALTER TABLE OutgoingChequeRecords ADD COLUMN CreatedOn DATETIME NULL DEFAULT GETDATE()"
+                        "ALTER TABLE OutgoingChequeRecords ADD CreatedOn DATETIME NULL DEFAULT GETDATE()"
                     }
                 }
             };

@@ -88,9 +88,16 @@ namespace FenneLor.Database
                 }
                 catch (Exception ex)
                 {
-                    // The restore rename fails if the new PayeeBook already exists, which leaves
-                    // PayeeBook_Old in place. That error is ignored.
-                    try { new SqlCeCommand("sp_rename 'PayeeBook_Old', 'PayeeBook'", conn).ExecuteNonQuery(); } catch { }
+                    // The restore rename fails while the new PayeeBook holds the name, so that table
+                    // is dropped first, but only while PayeeBook_Old keeps the data. An error here
+                    // is ignored.
+                    try
+                    {
+                        if (TableExists("PayeeBook_Old", conn) && ColumnExists("PayeeBook", "PayeeID", conn))
+                            new SqlCeCommand("DROP TABLE PayeeBook", conn).ExecuteNonQuery();
+                        new SqlCeCommand("sp_rename 'PayeeBook_Old', 'PayeeBook'", conn).ExecuteNonQuery();
+                    }
+                    catch { }
                     throw new Exception("PayeeBook data migration failed. Original table has been restored. Error: " + ex.Message);
                 }
             }
@@ -175,9 +182,16 @@ namespace FenneLor.Database
             catch (Exception ex)
             {
                 MessageBox.Show("CRITICAL ERROR: Data migration failed. Please contact support.\n\nError: " + ex.Message, "Database Update Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                // The rename back fails while the new OutgoingChequeRecords table exists. The
-                // original error is then rethrown to EnsureSchemaReady.
-                try { new SqlCeCommand("sp_rename 'OutgoingChequeRecords_Old', 'OutgoingChequeRecords'", conn).ExecuteNonQuery(); } catch { }
+                // The rename back fails while the new OutgoingChequeRecords table exists, so a new
+                // (DATETIME) table is dropped first, but only while the old table is kept as the
+                // backup. The original error is then rethrown to EnsureSchemaReady.
+                try
+                {
+                    if (TableExists("OutgoingChequeRecords_Old", conn) && TableExists("OutgoingChequeRecords", conn) && !IsDateColumnString(conn))
+                        new SqlCeCommand("DROP TABLE OutgoingChequeRecords", conn).ExecuteNonQuery();
+                    new SqlCeCommand("sp_rename 'OutgoingChequeRecords_Old', 'OutgoingChequeRecords'", conn).ExecuteNonQuery();
+                }
+                catch { }
                 throw;
             }
         }
@@ -186,7 +200,7 @@ namespace FenneLor.Database
         {
             // Each table is created only if it is missing. Existing tables are never altered here;
             // column additions come from DatabaseMigrator.
-            Action<string> execute = sql => new SqlCeCommand(sql, conn).ExecuteNonQuery();
+            Action<string> execute = sql => { using (var cmd = new SqlCeCommand(sql, conn)) cmd.ExecuteNonQuery(); };
 
             if (!TableExists("Banks", conn))
                 execute("CREATE TABLE Banks (BankID INT IDENTITY(1,1) PRIMARY KEY, BankName NVARCHAR(255) NOT NULL)");

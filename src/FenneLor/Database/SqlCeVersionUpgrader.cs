@@ -40,19 +40,15 @@ namespace FenneLor.Database
         }
 
         /// <summary>
-        /// Copies the file first and overwrites any previous backup. If the copy fails, the upgrade
-        /// still proceeds, and the message shown afterwards names a backup that may not exist.
+        /// Copies the file first and overwrites any previous backup. If the copy fails, no upgrade
+        /// is made and the failure is shown.
         /// </summary>
         private void PerformUpgrade(string connectionString, string dbFilePath)
         {
             try
             {
                 string backupPath = dbFilePath + ".pre_upgrade_backup";
-                try
-                {
-                    File.Copy(dbFilePath, backupPath, true);
-                }
-                catch (Exception) { }
+                File.Copy(dbFilePath, backupPath, true);
 
                 using (var engine = new SqlCeEngine(connectionString))
                 {

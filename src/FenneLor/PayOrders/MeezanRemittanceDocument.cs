@@ -42,8 +42,8 @@ namespace FenneLor.PayOrders
                     $"Please copy 'Remittance_Application_Form_MZ.pdf' to the PayOrderForms folder.");
             }
 
-            // Open existing PDF form
-            PdfDocument document = PdfReader.Open(TemplatePath, PdfDocumentOpenMode.Modify);
+            // Open existing PDF form; disposed when Generate ends, also when it throws
+            using PdfDocument document = PdfReader.Open(TemplatePath, PdfDocumentOpenMode.Modify);
             // Only the first page is filled, and every position below assumes this template's page
             // layout.
             PdfPage page = document.Pages[0];
@@ -294,7 +294,7 @@ namespace FenneLor.PayOrders
                 gfx.DrawString(data.AuthorizedPersonCnic, fontNormal, brush, 126, 666);
 
             // The graphics object is disposed before saving so its drawing is written into the
-            // page. If any call above throws, the document is not closed here.
+            // page.
             gfx.Dispose();
             // The filled copy is written to outputPath, and the template on disk is left
             // unchanged.

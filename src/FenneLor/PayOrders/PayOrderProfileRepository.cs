@@ -189,16 +189,15 @@ namespace FenneLor.PayOrders
 
         /// <summary>
         /// An Id of 0 means the profile has never been stored, so it is inserted and the new Id (or
-        /// 0 on failure) is returned. Otherwise the existing row is updated.
+        /// 0 on failure) is returned. Otherwise the existing row is updated and p.Id returned, or 0
+        /// when the update fails.
         /// </summary>
         public static int Save(PayOrderProfile p)
         {
             if (p.Id == 0)
                 return Insert(p);
-            // The result of Update is discarded, so a failed update still returns p.Id, which
-            // looks the same as success to the caller.
-            Update(p);
-            return p.Id;
+            // A failed update, or one whose row no longer exists, returns 0 as a failed insert does.
+            return Update(p) ? p.Id : 0;
         }
 
         /// <summary>

@@ -62,6 +62,9 @@ namespace FenneLor.Reports
         private decimal clearedCheques    = 0;
         private decimal unclearedCheques  = 0;
         private decimal closingBalance    = 0;
+        // Shared by every formatted cell, so formatting creates no fonts.
+        private static readonly Font boldCellFont = new Font("Segoe UI", 9F, FontStyle.Bold);
+        private static readonly Font semiboldCellFont = new Font("Segoe UI Semibold", 9F);
 
         public BankReconciliationReportForm()
         {
@@ -103,7 +106,11 @@ namespace FenneLor.Reports
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Error loading banks: " + ex.Message, "Error",
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             // Selecting the placeholder raises cmbBank_SelectedIndexChanged, which clears the
             // report. When the query fails, the placeholder is the only item.
             cmbBank.SelectedIndex = 0;
@@ -185,23 +192,25 @@ namespace FenneLor.Reports
             if (cmbAccount.SelectedIndex < 0) return;
 
             selectedAccountNumber = cmbAccount.Text.Trim();
+            selectedAccountID = -1;
             try
             {
                 using (SqlCeConnection conn = new SqlCeConnection(DatabaseHelper.ConnectionString))
                 {
                     conn.Open();
                     using (SqlCeCommand cmd = new SqlCeCommand(
-                        "SELECT AccountID FROM Accounts WHERE AccountNumber = @AccountNumber", conn))
+                        "SELECT AccountID FROM Accounts WHERE AccountNumber = @AccountNumber AND BankID IN (SELECT BankID FROM Banks WHERE BankName = @BankName)", conn))
                     {
                         cmd.Parameters.AddWithValue("@AccountNumber", selectedAccountNumber);
+                        cmd.Parameters.AddWithValue("@BankName", selectedBankName);
                         object res = cmd.ExecuteScalar();
                         if (res != null) selectedAccountID = Convert.ToInt32(res);
                     }
                 }
             }
             catch (Exception) { }
-            // Runs even when the AccountID lookup failed or found nothing. selectedAccountID then
-            // keeps its last value, which is -1 after a bank change.
+            // Runs even when the AccountID lookup failed or found nothing; selectedAccountID is then
+            // -1 and the report is cleared.
             LoadData();
         }
 
@@ -597,12 +606,12 @@ namespace FenneLor.Reports
                 if (type == "Cash Deposit")
                 {
                     e.CellStyle.ForeColor = Color.FromArgb(0, 128, 0);
-                    e.CellStyle.Font = new Font("Segoe UI", 9F, FontStyle.Bold);
+                    e.CellStyle.Font = boldCellFont;
                 }
                 else if (type == "Cash Withdrawal")
                 {
                     e.CellStyle.ForeColor = Color.Red;
-                    e.CellStyle.Font = new Font("Segoe UI", 9F, FontStyle.Bold);
+                    e.CellStyle.Font = boldCellFont;
                 }
             }
 
@@ -625,7 +634,7 @@ namespace FenneLor.Reports
                 {
                     if (val < 0) e.CellStyle.ForeColor = Color.Red;
                     else         e.CellStyle.ForeColor = Color.FromArgb(0, 100, 0);
-                    e.CellStyle.Font = new Font("Segoe UI Semibold", 9F);
+                    e.CellStyle.Font = semiboldCellFont;
                 }
             }
         }
@@ -639,18 +648,18 @@ namespace FenneLor.Reports
                 {
                     case "Cleared":
                         e.CellStyle.ForeColor = Color.FromArgb(0, 128, 0);
-                        e.CellStyle.Font = new Font("Segoe UI", 9F, FontStyle.Bold);
+                        e.CellStyle.Font = boldCellFont;
                         break;
                     case "Bounced":
                     case "Returned":
                     case "Cancelled":
                         e.CellStyle.ForeColor = Color.Red;
-                        e.CellStyle.Font = new Font("Segoe UI", 9F, FontStyle.Bold);
+                        e.CellStyle.Font = boldCellFont;
                         break;
                     case "Clearing":
                     case "On Hold":
                         e.CellStyle.ForeColor = Color.FromArgb(200, 150, 0);
-                        e.CellStyle.Font = new Font("Segoe UI", 9F, FontStyle.Bold);
+                        e.CellStyle.Font = boldCellFont;
                         break;
                 }
             }
@@ -808,9 +817,9 @@ namespace FenneLor.Reports
 
             if (entriesData != null)
             {
-                // Sorting the DefaultView by EntryID ascending puts the running balance in entry
-                // order, while the grid, bound to the same table, was loaded in descending order.
-                DataView dv = entriesData.DefaultView;
+                // Sorting a view of its own by EntryID ascending puts the running balance in entry
+                // order, while the grid, bound to the same table, keeps its descending order.
+                DataView dv = new DataView(entriesData);
                 dv.Sort = "EntryID ASC";
                 // Starting from openingBalance, the running balance after the last entry and
                 // cheque equals closingBalance. Example: opening 950, +200 deposit, -50
