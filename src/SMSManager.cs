@@ -57,6 +57,7 @@ public class SMSManager
             // Failures, including non-success HTTP statuses thrown by GetResponse, come back as
             // text with this prefix rather than as exceptions.
             result = "Error sending SMS: " + ex.Message;
+            (ex as WebException)?.Response?.Dispose();
         }
 
         return result;

@@ -69,7 +69,7 @@ public static class UserCountManager
 
             // Deserialize the response into our C# object
             ActiveUsersInfo info = JsonConvert.DeserializeObject<ActiveUsersInfo>(jsonResponse);
-            return info;
+            return info ?? new ActiveUsersInfo { user_count = 0, users = new List<ActiveUser>() };
         }
         catch
         {

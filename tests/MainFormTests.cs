@@ -291,6 +291,37 @@ namespace FenneLor.Tests
         }
 
         [Fact]
+        public void UrduWordsAreSpacedBetweenGroups()
+        {
+            Assert.Equal("دو ہزار تین سو پینتالیس", new UrduClass().UrduToWords(2345));
+        }
+
+        // Control shortcuts (select all, copy, paste, cut) stay the text box's own, while plain keys still type Urdu.
+        [Fact]
+        public void UrduBoxLeavesControlShortcutsToTheTextBox()
+        {
+            using (var box = new TypedUrduTextBox { Text = "ab" })
+            {
+                Assert.False(box.Type(Keys.Control | Keys.A, '\x01'));
+                Assert.Equal("ab", box.Text);
+                Assert.True(box.Type(Keys.A, 'a'));
+                Assert.Equal("abا", box.Text);
+            }
+        }
+
+        private class TypedUrduTextBox : UrduTextBoxDemo.UrduTextBox
+        {
+            /// <summary>Sends the key as a key press does; returns whether the typed character was held back.</summary>
+            public bool Type(Keys keys, char typed)
+            {
+                OnKeyDown(new KeyEventArgs(keys));
+                var press = new KeyPressEventArgs(typed);
+                OnKeyPress(press);
+                return press.Handled;
+            }
+        }
+
+        [Fact]
         public async Task BatchStopsWhenTheContinueDialogIsAnsweredNo()
         {
             await OpenAsync();

@@ -1,12 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using FenneLor.Properties;
+using FenneLor.Tabs;
 using Servers;
 using Xunit;
 
@@ -182,6 +187,125 @@ namespace FenneLor.Tests
             }
         }
 
+        // The exchanges' prices are dot-separated whatever the machine's regional settings.
+        [Fact]
+        public void P2PRates_ReadTheServedPricesUnderACommaCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                var crypto = new CryptoTabHelper();
+                var cryptoGrid = new DataGridView();
+                crypto.Initialize(new HttpClient(new ServedPrices()), new TabPage(), new Button(), new ComboBox(),
+                    cryptoGrid, new System.Windows.Forms.Label(), new System.Windows.Forms.Label());
+                Button fetch = crypto.TabPage.Controls.OfType<Button>().Single(b => b.Text == "Fetch Rates");
+                fetch.PerformClick();
+                PumpUntil(() => fetch.Enabled);
+                DataGridView p2p = crypto.TabPage.Controls.OfType<DataGridView>().Single(g => g != cryptoGrid);
+
+                Assert.Equal(new[] { "Binance 281,00 281,00 0,00", "Bybit 279,25 279,25 0,00" }, Rows(p2p, 4));
+
+                var rates = new P2PRatesTabHelper();
+                var refresh = new Button();
+                var grid = new DataGridView();
+                rates.Initialize(new HttpClient(new ServedPrices()), new TabPage(), refresh, grid, new System.Windows.Forms.Label(),
+                    new System.Windows.Forms.Label(), new System.Windows.Forms.Label(), new System.Windows.Forms.Label());
+                refresh.PerformClick();
+                PumpUntil(() => refresh.Enabled);
+
+                Assert.Equal(new[] { "Binance 281,00 281,00 0,00 OK", "Bybit 279,25 279,25 0,00 OK" }, Rows(grid, 5).Take(2));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void P2PRates_TabReselectedDuringTheFirstFetch_StartsNoSecondFetch()
+        {
+            var served = new ServedPrices { Held = new TaskCompletionSource<bool>() };
+            var rates = new P2PRatesTabHelper();
+            var refresh = new Button();
+            rates.Initialize(new HttpClient(served), new TabPage(), refresh, new DataGridView(), new System.Windows.Forms.Label(),
+                new System.Windows.Forms.Label(), new System.Windows.Forms.Label(), new System.Windows.Forms.Label());
+
+            rates.OnTabSelected();
+            rates.OnTabSelected();
+            PumpUntil(() => false, 1);
+            int requests = served.Requests;
+            served.Held.SetResult(true);
+            PumpUntil(() => refresh.Enabled);
+
+            Assert.Equal(1, requests);
+        }
+
+        // The prayer tab's times come through the system proxy; one here takes each connection and closes it.
+        [Fact]
+        public void PrayerTab_ReselectedAfterAFailedFetch_FetchesAgain()
+        {
+            var proxy = new TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            int connections = 0;
+            var accepting = new Thread(() =>
+            {
+                try { while (true) { proxy.AcceptTcpClient().Close(); Interlocked.Increment(ref connections); } }
+                catch (SocketException) { }
+            }) { IsBackground = true };
+            accepting.Start();
+            string httpProxy = Environment.GetEnvironmentVariable("http_proxy");
+            string httpsProxy = Environment.GetEnvironmentVariable("https_proxy");
+            try
+            {
+                Environment.SetEnvironmentVariable("http_proxy", "http://" + proxy.LocalEndpoint);
+                Environment.SetEnvironmentVariable("https_proxy", "http://" + proxy.LocalEndpoint);
+                var prayer = new RamadanTabHelper();
+                using (var tabs = new TabControl())
+                {
+                    prayer.Initialize(tabs);
+                    Task first = prayer.OnTabSelected();
+                    PumpUntil(() => first.IsCompleted);
+                    int afterFirst = connections;
+                    Task second = prayer.OnTabSelected();
+                    PumpUntil(() => second.IsCompleted);
+
+                    Assert.True(afterFirst > 0);
+                    Assert.True(connections > afterFirst);
+                    prayer.Dispose();
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("http_proxy", httpProxy);
+                Environment.SetEnvironmentVariable("https_proxy", httpsProxy);
+                proxy.Stop();
+            }
+        }
+
+        private static IEnumerable<string> Rows(DataGridView grid, int columns) =>
+            grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join(" ", Enumerable.Range(0, columns).Select(i => r.Cells[i].Value))).ToList();
+
+        /// <summary>
+        /// Answers the exchanges as they answer: Binance's three cheapest ads 280.50 and 281.50,
+        /// Bybit's one ad 279.25, the others with no ads; a request waits for Held when it is set.
+        /// </summary>
+        private class ServedPrices : HttpMessageHandler
+        {
+            public TaskCompletionSource<bool> Held;
+            public int Requests;
+
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                Requests++;
+                if (Held != null) await Held.Task;
+                string json = request.RequestUri.Host == "p2p.binance.com" ? "{\"data\":[{\"adv\":{\"price\":\"280.50\"}},{\"adv\":{\"price\":\"281.50\"}}]}"
+                    : request.RequestUri.Host == "api2.bybit.com" ? "{\"result\":{\"items\":[{\"price\":\"279.25\"}]}}"
+                    : "{}";
+                return new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(json) };
+            }
+        }
+
         private static T Get<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];
@@ -194,11 +318,11 @@ namespace FenneLor.Tests
             messageBoxes.AddRange(TestSupport.AnswerDialogs(() => Get<Button>(form, button).PerformClick()));
         }
 
-        private void PumpUntil(Func<bool> done)
+        private void PumpUntil(Func<bool> done, int seconds = 15)
         {
             messageBoxes.AddRange(TestSupport.AnswerDialogs(() =>
             {
-                DateTime until = DateTime.Now.AddSeconds(15);
+                DateTime until = DateTime.Now.AddSeconds(seconds);
                 while (!done() && DateTime.Now < until)
                 {
                     Application.DoEvents();

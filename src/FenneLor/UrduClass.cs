@@ -16,7 +16,7 @@ namespace FenneLor
         /// <summary>
         /// Splits the number into groups of 1,000,000, 1,000 and 100, each spelled recursively,
         /// then spells the last two digits from the table. Example: 2,345 gives "دو ہزار" + "تین
-        /// سو" + "پینتالیس". The group words are appended with no space after the preceding word.
+        /// سو" + "پینتالیس", each part after the first set off by a space.
         /// </summary>
         public string UrduToWords(Int64 number)
         {
@@ -37,12 +37,14 @@ namespace FenneLor
 
             if ((number / 1000) > 0)
             {
+                if (words != "") words += " ";
                 words += UrduToWords(number / 1000) + " ہزار";
                 number %= 1000;
             }
 
             if ((number / 100) > 0)
             {
+                if (words != "") words += " ";
                 words += UrduToWords(number / 100) + " سو";
                 number %= 100;
             }
@@ -50,7 +52,7 @@ namespace FenneLor
             // past 99.
             if (number > 0)
             {
-                if (words != "")  words = words ;
+                if (words != "")  words += " ";
                 // Urdu numbers from 0 to 99 do not follow a tens-plus-units pattern, so each one
                 // is its own entry, indexed by value.
                 string[] unitsMap = { "صفر", "ایک", "دو", "تین", "چار", "پانچ", "چھ", "سات", "آٹھ", "نو", "دس", "گیارہ", "بارہ", "تیرہ", "چودہ", "پندرہ", "سولہ", "سترہ", "اٹھارہ", "انیس",
@@ -221,7 +223,8 @@ namespace FenneLor
         public string EnglishDateToUrduDate(string date)
         {
             // Each pass converts the whole date, including its separators, which are left as they
-            // are. An empty date returns the value stored by the previous call instead of "".
+            // are. An empty date gives "".
+            urdu_date = "";
             foreach (var ch in date)
             {
                 urdu_date = date.Replace("0", "٠").Replace("1", "١").Replace("2", "٢").Replace("2", "٢").Replace("3", "٣").Replace("4", "۴").Replace("5", "۵").Replace("6", "۶").Replace("7", "۷").Replace("8", "٨").Replace("9", "٩");

@@ -56,8 +56,9 @@ namespace UrduTextBoxDemo
         protected override void OnKeyDown(KeyEventArgs e)
         {
             // Must list exactly the keys the switch handles; a key mapped but missing here would
-            // insert both characters.
-            handled = (e.KeyCode == Keys.Space
+            // insert both characters. Control shortcuts (copy, paste, cut, select all) are left to
+            // the text box.
+            handled = !e.Control && (e.KeyCode == Keys.Space
                 || e.KeyCode == Keys.Oemcomma
                 || e.KeyCode == Keys.OemQuestion
                 || e.KeyCode == Keys.OemPipe
@@ -127,7 +128,8 @@ namespace UrduTextBoxDemo
 
             // Replaces the whole text on every mapped key, so the append always happens at the
             // end.
-            this.Text = sb.ToString();
+            if (handled) this.Text = sb.ToString();
+            base.OnKeyDown(e);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Net.Http;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -486,7 +487,7 @@ namespace FenneLor.Tabs
                 // 281. The count is at least 1 here, so the division is safe.
                 int count = Math.Min(3, ads.Count);
                 for (int i = 0; i < count; i++)
-                    total += decimal.Parse(ads[i]["adv"]["price"].ToString());
+                    total += decimal.Parse(ads[i]["adv"]["price"].ToString(), CultureInfo.InvariantCulture);
                 return total / count;
             }
             // Zero means no ads. The caller treats 0 as "no rate" rather than as a real price.
@@ -512,7 +513,7 @@ namespace FenneLor.Tabs
                 {
                     decimal total = 0;
                     int c = Math.Min(3, buyItems.Count);
-                    for (int i = 0; i < c; i++) total += decimal.Parse(buyItems[i]["price"].ToString());
+                    for (int i = 0; i < c; i++) total += decimal.Parse(buyItems[i]["price"].ToString(), CultureInfo.InvariantCulture);
                     buyRate = total / c;
                 }
             }
@@ -530,7 +531,7 @@ namespace FenneLor.Tabs
                 {
                     decimal total = 0;
                     int c = Math.Min(3, sellItems.Count);
-                    for (int i = 0; i < c; i++) total += decimal.Parse(sellItems[i]["price"].ToString());
+                    for (int i = 0; i < c; i++) total += decimal.Parse(sellItems[i]["price"].ToString(), CultureInfo.InvariantCulture);
                     sellRate = total / c;
                 }
             }

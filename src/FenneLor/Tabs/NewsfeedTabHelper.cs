@@ -211,7 +211,7 @@ namespace FenneLor.Tabs
                 if (index >= _articles.Length)
                     break;
 
-                _articles[index++] = item.Title.Text;
+                _articles[index++] = item.Title?.Text ?? "";
             }
         }
 
@@ -295,7 +295,7 @@ namespace FenneLor.Tabs
             foreach (var item in _rssFormatter.Feed.Items)
             {
                 int start = richTextBox.TextLength;
-                richTextBox.AppendText(item.Title.Text + "\n");
+                richTextBox.AppendText(item.Title?.Text + "\n");
                 // The just-appended range is selected so the font and color apply only to it.
                 richTextBox.Select(start, richTextBox.TextLength - start);
                 richTextBox.SelectionFont = regularFont;
@@ -390,9 +390,12 @@ namespace FenneLor.Tabs
                 {
                     int offset = (int)Math.Max(f, 0f);
                     // The bound keeps Substring inside the text. When the window would run past
-                    // the end, the last shown text stays on the label.
+                    // the end, the last shown text stays on the label; a text shorter than the
+                    // label is shown whole.
                     if (offset + maxLabelChars <= scrollingText.Length)
                         _scrollLabel.Text = scrollingText.Substring(offset, maxLabelChars);
+                    else if (scrollingText.Length <= maxLabelChars)
+                        _scrollLabel.Text = scrollingText;
                 }
                 catch { }
             }, _scrollLabel));

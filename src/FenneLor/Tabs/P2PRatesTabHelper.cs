@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
@@ -69,8 +70,9 @@ namespace FenneLor.Tabs
         {
             // Every exchange gets a row, even on error or no data, so after the first fetch the
             // grid is never empty. Re-selecting the tab then does not refetch; only the button
-            // does.
-            if (_dgvRates.Rows.Count == 0)
+            // does. The button is disabled while a fetch runs, so a switch back before its first
+            // row starts no second one.
+            if (_dgvRates.Rows.Count == 0 && _btnRefresh.Enabled)
             {
                 // The task is discarded so the tab switch returns at once while the fetch
                 // continues on the UI context.
@@ -413,7 +415,7 @@ namespace FenneLor.Tabs
                 int count = Math.Min(3, ads.Count);
                 for (int i = 0; i < count; i++)
                 {
-                    total += decimal.Parse(ads[i]["adv"]["price"].ToString());
+                    total += decimal.Parse(ads[i]["adv"]["price"].ToString(), CultureInfo.InvariantCulture);
                 }
                 return total / count;
             }
@@ -448,7 +450,7 @@ namespace FenneLor.Tabs
                     decimal total = 0;
                     int count = Math.Min(3, items.Count);
                     for (int i = 0; i < count; i++)
-                        total += decimal.Parse(items[i]["price"].ToString());
+                        total += decimal.Parse(items[i]["price"].ToString(), CultureInfo.InvariantCulture);
                     // Same top-three averaging as Binance. For example, prices 295, 296 and 300
                     // give 297.
                     buyRate = total / count;
@@ -473,7 +475,7 @@ namespace FenneLor.Tabs
                     decimal total = 0;
                     int count = Math.Min(3, items.Count);
                     for (int i = 0; i < count; i++)
-                        total += decimal.Parse(items[i]["price"].ToString());
+                        total += decimal.Parse(items[i]["price"].ToString(), CultureInfo.InvariantCulture);
                     sellRate = total / count;
                 }
             }
@@ -507,7 +509,7 @@ namespace FenneLor.Tabs
                     decimal total = 0;
                     int count = Math.Min(3, items.Count);
                     for (int i = 0; i < count; i++)
-                        total += decimal.Parse(items[i]["price"].ToString());
+                        total += decimal.Parse(items[i]["price"].ToString(), CultureInfo.InvariantCulture);
                     buyRate = total / count;
                 }
             }
@@ -529,7 +531,7 @@ namespace FenneLor.Tabs
                     decimal total = 0;
                     int count = Math.Min(3, items.Count);
                     for (int i = 0; i < count; i++)
-                        total += decimal.Parse(items[i]["price"].ToString());
+                        total += decimal.Parse(items[i]["price"].ToString(), CultureInfo.InvariantCulture);
                     sellRate = total / count;
                 }
             }
@@ -563,7 +565,7 @@ namespace FenneLor.Tabs
                     decimal total = 0;
                     int count = Math.Min(3, items.Count);
                     for (int i = 0; i < count; i++)
-                        total += decimal.Parse(items[i]["price"].ToString());
+                        total += decimal.Parse(items[i]["price"].ToString(), CultureInfo.InvariantCulture);
                     buyRate = total / count;
                 }
             }
@@ -586,7 +588,7 @@ namespace FenneLor.Tabs
                     decimal total = 0;
                     int count = Math.Min(3, items.Count);
                     for (int i = 0; i < count; i++)
-                        total += decimal.Parse(items[i]["price"].ToString());
+                        total += decimal.Parse(items[i]["price"].ToString(), CultureInfo.InvariantCulture);
                     sellRate = total / count;
                 }
             }
@@ -622,12 +624,12 @@ namespace FenneLor.Tabs
                     // Only the first entry of "prices" is used. TryParse leaves that side at 0 if
                     // the value does not parse.
                     var first = prices[0];
-                    if (first["buy"] != null) decimal.TryParse(first["buy"].ToString(), out buyRate);
-                    if (first["sell"] != null) decimal.TryParse(first["sell"].ToString(), out sellRate);
+                    if (first["buy"] != null) decimal.TryParse(first["buy"].ToString(), NumberStyles.Number, CultureInfo.InvariantCulture, out buyRate);
+                    if (first["sell"] != null) decimal.TryParse(first["sell"].ToString(), NumberStyles.Number, CultureInfo.InvariantCulture, out sellRate);
                 }
                 // Alternative format
-                if (buyRate == 0 && data["buy"] != null) decimal.TryParse(data["buy"].ToString(), out buyRate);
-                if (sellRate == 0 && data["sell"] != null) decimal.TryParse(data["sell"].ToString(), out sellRate);
+                if (buyRate == 0 && data["buy"] != null) decimal.TryParse(data["buy"].ToString(), NumberStyles.Number, CultureInfo.InvariantCulture, out buyRate);
+                if (sellRate == 0 && data["sell"] != null) decimal.TryParse(data["sell"].ToString(), NumberStyles.Number, CultureInfo.InvariantCulture, out sellRate);
             }
             catch (Exception) { }
 

@@ -34,24 +34,28 @@ namespace FenneLor.Tabs
                     PO_MZ_Form mzpayord_frm = new PO_MZ_Form();
                     // ShowDialog blocks until the pay-order form is closed.
                     mzpayord_frm.ShowDialog();
+                    mzpayord_frm.Dispose();
                 }
 
                 if (_payorderCombo.Text == "Bank Al-Habib Limited.")
                 {
                     PO_BAHL_Form mzpayord_frm = new PO_BAHL_Form();
                     mzpayord_frm.ShowDialog();
+                    mzpayord_frm.Dispose();
                 }
 
                 if (_payorderCombo.Text == "Habib Bank Limited.")
                 {
                     PO_HBL_Form hblpayord_frm = new PO_HBL_Form();
                     hblpayord_frm.ShowDialog();
+                    hblpayord_frm.Dispose();
                 }
 
                 if (_payorderCombo.Text == "Allied Bank Limited.")
                 {
                     PO_ABL_Form hblpayord_frm = new PO_ABL_Form();
                     hblpayord_frm.ShowDialog();
+                    hblpayord_frm.Dispose();
                 }
             }
         }

@@ -20,6 +20,7 @@ namespace FenneLor.Tabs
             // The form opens modally, so each click waits until the previous form is closed before
             // another can open.
             prizebondfrm.ShowDialog();
+            prizebondfrm.Dispose();
         }
     }
 }

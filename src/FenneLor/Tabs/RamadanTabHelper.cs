@@ -123,6 +123,12 @@ namespace FenneLor.Tabs
                 var r = RamadanDates[year - 1];
                 if (today >= r.Start && today <= r.End) return true;
             }
+            // Check next year (its Ramadan can start in late December)
+            if (RamadanDates.ContainsKey(year + 1))
+            {
+                var r = RamadanDates[year + 1];
+                if (today >= r.Start && today <= r.End) return true;
+            }
 
             return false;
         }
@@ -192,12 +198,11 @@ namespace FenneLor.Tabs
                 }
 
                 _countdownTimer.Start();
-                // In Ramadan mode this needs a parsed sehar or iftar. In prayer mode
-                // _prayerDateTimes is created by BuildPrayerCards, so it is non-null even if the
-                // fetch failed.
+                // In Ramadan mode this needs a parsed sehar or iftar, in prayer mode a parsed
+                // prayer time.
                 _dataLoaded = _isRamadanMode
                     ? _todaySehar.HasValue || _todayIftar.HasValue
-                    : _prayerDateTimes != null;
+                    : Array.Exists(_prayerDateTimes, t => t.HasValue);
             }
         }
 
