@@ -18,28 +18,35 @@ namespace FenneLor.Tests
             Settings.Default.Reset();
         }
 
+        /// <summary>Renders a Meezan cheque onto a white A4-landscape page.</summary>
+        private static Bitmap Page(ChequeData data)
+        {
+            ChequeTemplate template = ChequeTemplateRegistry.GetByDisplayName("Meezan Bank Limited.");
+            data.BankFont = new Font("Arial", 12f);
+            data.SelectedBankID = template.DisplayName;
+            data.DateValue = DateTime.Today;
+            var page = new Bitmap(297, 210);
+            page.SetResolution(Dpi, Dpi);
+            using (Graphics g = Graphics.FromImage(page))
+            {
+                g.Clear(Color.White);
+                var bounds = new Rectangle(0, 0, page.Width, page.Height);
+                ChequeRenderer.Render(new PrintPageEventArgs(g, bounds, bounds, null), template, data);
+            }
+            return page;
+        }
+
+        private static bool Inked(Bitmap page, int x, int y) => page.GetPixel(x, y).GetBrightness() < 0.8f;
+
         /// <summary>Renders a Meezan cheque onto a white A4-landscape page; the box holding the ink, in mm.</summary>
         private static Rectangle Ink(string payee, string words, string figures, bool openAmount = false)
         {
-            ChequeTemplate template = ChequeTemplateRegistry.GetByDisplayName("Meezan Bank Limited.");
-            var data = new ChequeData
+            using (Bitmap page = Page(new ChequeData { PayeeText = payee, AmountWordsText = words, AmountFiguresText = figures, OpenAmount = openAmount }))
             {
-                PayeeText = payee, AmountWordsText = words, AmountFiguresText = figures, OpenAmount = openAmount,
-                BankFont = new Font("Arial", 12f), SelectedBankID = template.DisplayName, DateValue = DateTime.Today,
-            };
-            using (var page = new Bitmap(297, 210))
-            {
-                page.SetResolution(Dpi, Dpi);
-                using (Graphics g = Graphics.FromImage(page))
-                {
-                    g.Clear(Color.White);
-                    var bounds = new Rectangle(0, 0, page.Width, page.Height);
-                    ChequeRenderer.Render(new PrintPageEventArgs(g, bounds, bounds, null), template, data);
-                }
                 int left = int.MaxValue, top = int.MaxValue, right = -1, bottom = -1;
                 for (int y = 0; y < page.Height; y++)
                     for (int x = 0; x < page.Width; x++)
-                        if (page.GetPixel(x, y).GetBrightness() < 0.8f)
+                        if (Inked(page, x, y))
                         {
                             left = Math.Min(left, x); top = Math.Min(top, y);
                             right = Math.Max(right, x); bottom = Math.Max(bottom, y);
@@ -85,6 +92,29 @@ namespace FenneLor.Tests
             Rectangle after = Ink("Ali Traders", "", "");
 
             Assert.Equal(new Point(before.X + 20, before.Y + 5), after.Location);
+        }
+
+        // A mark drawn after the rotated A/C payee lands where it lands on its own.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void MarkAfterARotatedACPayeeKeepsItsPlace(bool cashWithdrawal)
+        {
+            Settings.Default["MZ_ACPayee_Rotate"] = true;
+            using (Bitmap alone = Page(new ChequeData { DrawCashCross = !cashWithdrawal, DrawCashWithdrawal = cashWithdrawal }),
+                          withACPayee = Page(new ChequeData { DrawACPayee = true, DrawCashCross = !cashWithdrawal, DrawCashWithdrawal = cashWithdrawal }))
+            {
+                int marked = 0, missing = 0;
+                for (int y = 0; y < alone.Height; y++)
+                    for (int x = 0; x < alone.Width; x++)
+                        if (Inked(alone, x, y))
+                        {
+                            marked++;
+                            if (!Inked(withACPayee, x, y)) missing++;
+                        }
+                Assert.True(marked > 0);
+                Assert.Equal(0, missing);
+            }
         }
 
         [Fact]

@@ -223,6 +223,15 @@ namespace FenneLor.Tests
         }
 
         [Fact]
+        public async Task UpdateWaitsWhenTheBackupWindowIsClosedWithoutABackup()
+        {
+            await OpenAsync();
+
+            Assert.Equal(new[] { "Backup Required", "Backup" },
+                TestSupport.AnswerDialogs(() => Field<ToolStripMenuItem>("checkForUpdateToolStripMenuItem").PerformClick(), "Yes"));
+        }
+
+        [Fact]
         public async Task DecimalAmountNeedsPaisas()
         {
             await OpenAsync();
@@ -288,6 +297,33 @@ namespace FenneLor.Tests
 
             Assert.Equal(new[] { "Tip Top Garments. Tariq Traders" },
                 RunBatch(menuItem, null, new object[] { "TTG", "2024-03-07", "", "", "", "0", "Tariq Traders", "4000" }));
+        }
+
+        [Theory]
+        [InlineData("batchPrintToolStripMenuItem")]
+        [InlineData("batchPrintAdvancedToolStripMenuItem")]
+        public async Task BatchDoesNotPrintARowWithAnUnknownBankCode(string menuItem)
+        {
+            await OpenAsync();
+            Settings.Default.DoNotAsk = true;
+
+            Assert.Equal(new[] { "Meezan Bank Limited. Ali Traders" }, RunBatch(menuItem, null,
+                new object[] { "MBL", "2024-03-05", "", "", "", "0", "Ali Traders", "2500" },
+                new object[] { "XYZ", "2024-03-06", "", "", "", "0", "Babar Traders", "3000" }));
+        }
+
+        [Fact]
+        public async Task AdvancedBatchRowGetsOnlyTheCrossingItAsksFor()
+        {
+            await OpenAsync();
+            Settings.Default.DoNotAsk = true;
+            var acPayee = new List<bool>();
+            Field<PrintDocument>("printDocument1").BeginPrint += (s, e) => acPayee.Add(form.ACPayeeCheckBox.Checked);
+
+            RunBatch("batchPrintAdvancedToolStripMenuItem", null,
+                new object[] { "MBL", "2024-03-05", "", "", "", "0", "Ali Traders", "2500", "", "N", "N", "N", "N", "Y" },
+                new object[] { "MBL", "2024-03-06", "", "", "", "0", "Babar Traders", "3000", "", "N", "N", "N", "N", "N" });
+            Assert.Equal(new[] { true, false }, acPayee);
         }
 
         [Fact]

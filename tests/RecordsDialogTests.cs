@@ -232,6 +232,32 @@ namespace FenneLor.Tests
             Assert.Equal(-2, (int)Settings.Default["BAHL_Flip_Y"]);
         }
 
+        /// <summary>Sends the picture box a left-button message at (x, y), as the window system does.</summary>
+        private static void Mouse(Control box, int message, int x, int y)
+        {
+            object m = Message.Create(box.Handle, message, (IntPtr)(message == 0x0201 ? 1 : 0), (IntPtr)((y << 16) | x));
+            typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new[] { m });
+        }
+
+        [Fact]
+        public async Task TemplateDesigner_AClickWithAnAreaFieldGivesItTheDefaultBox()
+        {
+            await TestSupport.StartInNewDataFolderAsync();
+            string scan = Path.GetFullPath("scan.png");
+            using (var image = new System.Drawing.Bitmap(880, 410)) image.Save(scan);
+            using (var form = Shown<Adjustments.ChequeTemplateDesigner>())
+            {
+                TestSupport.AnswerDialogs(() => Click(form, "btnLoadImage"), fileName: scan);
+                form.Controls.Find("panelFieldList", true)[0].Controls.OfType<RadioButton>().First(r => r.Text == "Payee").Checked = true;
+                Control box = Ctl<PictureBox>(form, "pictureBoxCheque");
+                Mouse(box, 0x0201, box.Width / 2, box.Height / 2);
+                Mouse(box, 0x0202, box.Width / 2, box.Height / 2);
+
+                Assert.Equal(20m, Ctl<NumericUpDown>(form, "nudFieldW").Value);
+                Assert.Equal(10m, Ctl<NumericUpDown>(form, "nudFieldH").Value);
+            }
+        }
+
         [Fact]
         public async Task DefaultPrinter_ListsTheInstalledPrinters_AndSavesTheChosenOne()
         {

@@ -44,6 +44,7 @@ namespace FenneLor
                 string target = Path.Combine(txtFolder.Text, "TranscationRecords_" + DateTime.Now.ToString("yyyy-MM-dd_HHmmss") + ".sdf");
                 File.Copy("TranscationRecords.sdf", target);
                 MessageBox.Show("Backup saved to " + target, "Backup Completed", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                DialogResult = DialogResult.OK;
                 Close();
             }
             catch (Exception ex)

@@ -17,6 +17,7 @@ namespace FenneLor
             e.Graphics.TranslateTransform(this.Width / 2, this.Height / 2);
             e.Graphics.RotateTransform(RotateAngle);
             e.Graphics.DrawString(NewText, this.Font, brush, 0, 0);
+            brush.Dispose();
             // The base paint runs after the rotated draw, so the unrotated Text property is
             // painted as well unless it is empty.
             base.OnPaint(e);

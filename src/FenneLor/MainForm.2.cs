@@ -447,8 +447,11 @@ namespace FenneLor
         private void backupToolStripMenuItem_Click(object sender, EventArgs e)
         {
             BackupForm backupForm = new BackupForm();
-            backupForm.ShowDialog();
-            backupCompleted = true;
+            // Only a copy that was made counts; closing the window without one does not.
+            if (backupForm.ShowDialog() == DialogResult.OK)
+            {
+                backupCompleted = true;
+            }
         }
 
         private void setStyleToolStripMenuItem_Click(object sender, EventArgs e)
@@ -878,7 +881,7 @@ namespace FenneLor
 
                             default:
                                 MessageBox.Show("No Bank Detected, Please use exact name of the bank as in the software.", "Bank not detected", MessageBoxButtons.OK, MessageBoxIcon.Question);
-                                break;
+                                continue;
 
                         }
                         dateTimePicker1.Value = Convert.ToDateTime(dt.Rows[i]["Date"].ToString());
@@ -893,6 +896,7 @@ namespace FenneLor
                         if ((bool)Settings.Default["DoNotAsk"] == false)
                         {
                             cd.ShowDialog();
+                            cd.Dispose();
                             if ((bool)Settings.Default["Btn_No"] == true)
                             {
                                 Settings.Default["Btn_No"] = false;

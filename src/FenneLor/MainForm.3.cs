@@ -158,10 +158,10 @@ namespace FenneLor
                             BankListGroupedComboBox.Text = "Tip Top Garments.";
                             break;
                         default:
-                            // An unknown code only warns; the row still prints with whatever bank
-                            // was selected before, so it inherits the previous row's bank.
+                            // An unknown code warns and the row is not printed, so it never takes
+                            // the previous row's bank.
                             MessageBox.Show("No Bank Detected, Please use exact name of the bank as in the software.", "Bank not detected", MessageBoxButtons.OK, MessageBoxIcon.Question);
-                            break;
+                            continue;
                     }
 
                     // Convert.ToDateTime uses the current culture, so the Date column must be in a
@@ -243,6 +243,11 @@ namespace FenneLor
                         Properties.Settings.Default.Save();
                     }
 
+                    // Each row sets its own options: the boxes an earlier row ticked are cleared
+                    // first, and before the payee and amount, which clearing an open box empties.
+                    CashOnlyCheckBox.Checked = ClearingCheckBox.Checked = ACPayeeCheckBox.Checked = CashCrossCheckBox2.Checked = false;
+                    BearersCrossCheckBox.Checked = openPayeeCheckBox.Checked = openAmountCheckBox.Checked = printCounterBox.Checked = false;
+
                     //////// individual   
                     PayeeComboBox.Text = dataTable.Rows[i]["Payee"].ToString();
                     textBox2.Text = dataTable.Rows[i]["Amount"].ToString();
@@ -264,9 +269,8 @@ namespace FenneLor
                     /////checks
                     if (Cash == "Y")
                     {
-                        // Each crossing option is only ever switched on here, never off; a "Y" in
-                        // one row stays checked for the next rows unless a later row's option
-                        // clears it through the mutual-exclusion handlers below.
+                        // Only a "Y" switches an option on; the mutual-exclusion handlers below
+                        // clear the options it excludes.
                         CashOnlyCheckBox.Checked = true;
                     }
                     if (Clear == "Y")
@@ -327,6 +331,7 @@ namespace FenneLor
                     if (!(bool)Properties.Settings.Default["DoNotAsk"])
                     {
                         dialog.ShowDialog();
+                        dialog.Dispose();
                         // The dialog reports "No" through the Btn_No setting, which is cleared
                         // straight away so the next batch does not stop at its first row.
                         if ((bool)Properties.Settings.Default["Btn_No"])
@@ -533,8 +538,14 @@ namespace FenneLor
             PrinterSettings MyPrinterSettings = new PrinterSettings();
             printDocument2.PrinterSettings = MyPrinterSettings;
             IEnumerable<PaperSize> sizes = MyPrinterSettings.PaperSizes.Cast<PaperSize>();
-            // First throws when the default printer does not list an A4 size.
-            PaperSize size = sizes.First(paper => paper.Kind == PaperKind.A4);
+            // When the default printer does not list an A4 size, the user is told and no preview
+            // opens.
+            PaperSize size = sizes.FirstOrDefault(paper => paper.Kind == PaperKind.A4);
+            if (size == null)
+            {
+                MessageBox.Show("The default printer offers no A4 paper, which flip printing needs.", "No A4 Paper", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
             printDocument2.DefaultPageSettings.PaperSize = size;
             printDocument2.DefaultPageSettings.Landscape = true;
             // Zero margins together with OriginAtMargins put drawing coordinates at the paper
@@ -558,12 +569,12 @@ namespace FenneLor
                 printDocument2.DefaultPageSettings.Landscape = true;
                 printDocument2.DefaultPageSettings.Margins = new Margins(0, 0, 0, 0);
                 printDocument2.OriginAtMargins = true;
-                // Any printing failure, including a missing A4 size, is silently ignored here.
+                // Any printing failure, including a missing A4 size, is shown to the user.
                 printDocument2.Print();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                
+                MessageBox.Show(ex.Message, "Print Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

@@ -98,7 +98,10 @@ namespace FenneLor.Adjustments
         private void BuildAdjustmentControls()
         {
             // Controls are rebuilt on every bank change because the template positions shown
-            // beside them differ per bank.
+            // beside them differ per bank. The old ones are disposed with their own fonts.
+            for (int i = panelAdjFields.Controls.Count - 1; i >= 0; i--)
+                using (Font oldFont = panelAdjFields.Controls[i].Font)
+                    panelAdjFields.Controls[i].Dispose();
             panelAdjFields.Controls.Clear();
             _adjFields = new List<AdjField>();
 
@@ -328,11 +331,13 @@ namespace FenneLor.Adjustments
                 {
                     try
                     {
+                        Image previous = _chequeImage;
                         _chequeImage = Image.FromFile(dlg.FileName);
                         // The PictureBox draws the scan itself in Zoom mode, and the Paint handler
                         // overlays the markers on top. GetImageRect must stay in step with that
                         // Zoom layout.
                         pictureBoxPreview.Image = _chequeImage;
+                        previous?.Dispose();
                         pictureBoxPreview.Invalidate();
                     }
                     catch (Exception ex)

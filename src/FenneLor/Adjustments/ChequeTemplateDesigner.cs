@@ -308,9 +308,11 @@ namespace FenneLor.Adjustments
                     try
                     {
                         // Image.FromFile keeps the file open for as long as the Image object
-                        // exists.
+                        // exists, so the previous image is disposed once replaced.
+                        Image previous = _chequeImage;
                         _chequeImage = Image.FromFile(ofd.FileName);
                         pictureBoxCheque.Image = _chequeImage;
+                        previous?.Dispose();
                         pictureBoxCheque.Invalidate();
                     }
                     catch (Exception ex)
@@ -352,8 +354,9 @@ namespace FenneLor.Adjustments
                 var sb = new System.Text.StringBuilder();
                 sb.AppendLine("{");
                 sb.AppendLine("  \"bankName\": \"" + bankName + "\",");
-                sb.AppendLine(string.Format("  \"chequeWidthMM\": {0},", nudWidth.Value));
-                sb.AppendLine(string.Format("  \"chequeHeightMM\": {0},", nudHeight.Value));
+                // Numbers are written with the invariant culture: a decimal comma is no JSON.
+                sb.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "  \"chequeWidthMM\": {0},", nudWidth.Value));
+                sb.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "  \"chequeHeightMM\": {0},", nudHeight.Value));
                 sb.AppendLine("  \"fields\": {");
 
                 for (int i = 0; i < _fields.Count; i++)
@@ -367,10 +370,10 @@ namespace FenneLor.Adjustments
 
                     // Only area fields store W and H; points store X and Y alone.
                     if (field.IsArea)
-                        sb.AppendLine(string.Format("    \"{0}\": {{ \"X\": {1:F1}, \"Y\": {2:F1}, \"W\": {3:F1}, \"H\": {4:F1} }}{5}",
+                        sb.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "    \"{0}\": {{ \"X\": {1:F1}, \"Y\": {2:F1}, \"W\": {3:F1}, \"H\": {4:F1} }}{5}",
                             field.Name, field.X, field.Y, field.Width, field.Height, comma));
                     else
-                        sb.AppendLine(string.Format("    \"{0}\": {{ \"X\": {1:F1}, \"Y\": {2:F1} }}{3}",
+                        sb.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "    \"{0}\": {{ \"X\": {1:F1}, \"Y\": {2:F1} }}{3}",
                             field.Name, field.X, field.Y, comma));
                 }
 
@@ -816,10 +819,10 @@ namespace FenneLor.Adjustments
         // CLICK — select an existing field (most common action)
         private void pictureBoxCheque_MouseClick(object sender, MouseEventArgs e)
         {
-            // If we just finished a drag, skip the click
+            // A click on a press that started a drag is skipped. The click comes before MouseUp,
+            // which finishes the drag and clears the mode.
             if (_dragMode != DragMode.None)
             {
-                _dragMode = DragMode.None;
                 return;
             }
 
@@ -942,6 +945,7 @@ namespace FenneLor.Adjustments
                 nudFieldY.Value = Math.Max(nudFieldY.Minimum, Math.Min(nudFieldY.Maximum, (decimal)field.Y));
                 _updatingNud = false;
             }
+            _dragMode = DragMode.None;
 
             pictureBoxCheque.Invalidate();
         }
@@ -1509,6 +1513,7 @@ namespace FenneLor.Adjustments
             {
                 components.Dispose();
             }
+            if (disposing) _chequeImage?.Dispose();
             base.Dispose(disposing);
         }
 

@@ -211,7 +211,10 @@ namespace FenneLor.BatchPrinting
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Error loading accounts:\n\n" + ex.Message, "Database Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             return accounts;
         }
 
@@ -241,7 +244,10 @@ namespace FenneLor.BatchPrinting
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Error loading chequebooks:\n\n" + ex.Message, "Database Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             return chequebooks;
         }
 
@@ -271,7 +277,10 @@ namespace FenneLor.BatchPrinting
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Error loading cheque numbers:\n\n" + ex.Message, "Database Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             return cheques;
         }
 

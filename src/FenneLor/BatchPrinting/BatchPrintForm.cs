@@ -976,6 +976,8 @@ namespace FenneLor.BatchPrinting
                 {
                     var accounts = BatchPrintEngine.GetAccountsForBank(data.BankName);
                     var accountCell = (DataGridViewComboBoxCell)gridRow.Cells["Account"];
+                    // The Bank cascade may have filled the list already; it is filled once here.
+                    accountCell.Items.Clear();
                     foreach (var acc in accounts)
                         accountCell.Items.Add(acc);
 
@@ -989,6 +991,7 @@ namespace FenneLor.BatchPrinting
                 {
                     var chequebooks = BatchPrintEngine.GetChequebooksForAccount(data.AccountNumber);
                     var chequebookCell = (DataGridViewComboBoxCell)gridRow.Cells["Chequebook"];
+                    chequebookCell.Items.Clear();
                     foreach (var cb in chequebooks)
                         chequebookCell.Items.Add(cb);
 
@@ -1002,6 +1005,7 @@ namespace FenneLor.BatchPrinting
                 {
                     var cheques = BatchPrintEngine.GetChequesForChequebook(data.ChequebookName);
                     var chequeCell = (DataGridViewComboBoxCell)gridRow.Cells["ChequeNo"];
+                    chequeCell.Items.Clear();
                     foreach (var ch in cheques)
                         chequeCell.Items.Add(ch);
 

@@ -235,15 +235,18 @@ namespace FenneLor.ChequeSystem
                 if (data.DrawCashCross)
                 {
                     // Shares the A/C payee position and adjustments. If both flags are set, the
-                    // two marks land on the same spot.
+                    // two marks land on the same spot. A rotation left by the A/C payee step is
+                    // cleared first, so the cash cross turns by its own angle only.
+                    gr.ResetTransform();
                     DrawCashCross(gr, template, tX, tY, adjAPX, adjAPY, textW, textH, useMigrated);
                 }
 
                 // Cash Withdrawal
                 if (data.DrawCashWithdrawal)
                 {
-                    // There is no ResetTransform here, so a rotation left by the A/C payee or
-                    // cash-cross step also rotates this text.
+                    // Clears a rotation left by the A/C payee or cash-cross step, so this text is
+                    // drawn upright.
+                    gr.ResetTransform();
                     using (var font = new Font("Arial", 10f,
                         FontStyle.Bold | FontStyle.Italic | FontStyle.Underline))
                     {

@@ -234,12 +234,10 @@ namespace FenneLor.ChequeSystem
                 // Reads the whole file first so no file handle stays open and the image can be
                 // replaced on disk.
                 byte[] bytes = File.ReadAllBytes(path);
-                using (MemoryStream ms = new MemoryStream(bytes))
-                {
-                    // Image.FromStream is disposed along with the MemoryStream here; the returned
-                    // image is later drawn from in Draw.
-                    return System.Drawing.Image.FromStream(ms);
-                }
+                // The image reads from its MemoryStream for as long as it is drawn from in Draw,
+                // so the stream is left open with it (it holds no file handle).
+                MemoryStream ms = new MemoryStream(bytes);
+                return System.Drawing.Image.FromStream(ms);
             }
             catch
             {
