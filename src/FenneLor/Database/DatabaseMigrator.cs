@@ -145,19 +145,9 @@ namespace FenneLor.Database
                         // throw; continue to the next statement. Any other error fails the
                         // migration.
                         var add = System.Text.RegularExpressions.Regex.Match(sql, @"^ALTER TABLE (\w+) ADD (\w+)");
-                        if (!ex.Message.Contains("already exists") && !(add.Success && ColumnExists(conn, add.Groups[1].Value, add.Groups[2].Value))) throw;
+                        if (!ex.Message.Contains("already exists") && !(add.Success && DatabaseSchemaSetup.ColumnExists(add.Groups[1].Value, add.Groups[2].Value, conn))) throw;
                     }
                 }
-            }
-        }
-
-        private static bool ColumnExists(System.Data.SqlServerCe.SqlCeConnection conn, string tableName, string columnName)
-        {
-            using (var cmd = new System.Data.SqlServerCe.SqlCeCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @TableName AND COLUMN_NAME = @ColumnName", conn))
-            {
-                cmd.Parameters.AddWithValue("@TableName", tableName);
-                cmd.Parameters.AddWithValue("@ColumnName", columnName);
-                return (int)cmd.ExecuteScalar() > 0;
             }
         }
 

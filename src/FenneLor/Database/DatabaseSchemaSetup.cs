@@ -286,7 +286,7 @@ namespace FenneLor.Database
             }
         }
 
-        private bool ColumnExists(string tableName, string columnName, SqlCeConnection conn)
+        internal static bool ColumnExists(string tableName, string columnName, SqlCeConnection conn)
         {
             using (var checkCmd = new SqlCeCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @TableName AND COLUMN_NAME = @ColumnName", conn))
             {
