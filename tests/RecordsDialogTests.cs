@@ -274,7 +274,9 @@ namespace FenneLor.Tests
         public async Task TemplateDesigner_AClickWithAnAreaFieldGivesItTheDefaultBox()
         {
             await TestSupport.StartInNewDataFolderAsync();
-            string scan = Path.GetFullPath("scan.png");
+            // Kept out of the folder the file dialog opens in: Mono's dialog makes thumbnails of
+            // the images it lists there, and closing it meanwhile can deadlock.
+            string scan = Path.Combine(Directory.CreateDirectory("scans").FullName, "scan.png");
             using (var image = new System.Drawing.Bitmap(880, 410)) image.Save(scan);
             using (var form = Shown<Adjustments.ChequeTemplateDesigner>())
             {
