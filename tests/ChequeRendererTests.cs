@@ -23,7 +23,7 @@ namespace FenneLor.Tests
         {
             ChequeTemplate template = ChequeTemplateRegistry.GetByDisplayName("Meezan Bank Limited.");
             data.BankFont = new Font("Arial", 12f);
-            data.SelectedBankID = template.DisplayName;
+            data.SelectedBankName = template.DisplayName;
             data.DateValue = DateTime.Today;
             var page = new Bitmap(297, 210);
             page.SetResolution(Dpi, Dpi);

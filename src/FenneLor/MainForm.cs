@@ -325,7 +325,7 @@ namespace FenneLor
             data.CounterPayeeFont = bankFont;
             data.CounterAmountFont = bankFont;
             data.CounterRemarksFont = bankFont;
-            data.SelectedBankID = BankListGroupedComboBox.Text;
+            data.SelectedBankName = BankListGroupedComboBox.Text;
             return data;
         }
 

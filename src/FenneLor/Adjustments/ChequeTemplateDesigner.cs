@@ -1038,7 +1038,7 @@ namespace FenneLor.Adjustments
             var d = _previewData;
 
             // Right-to-left text when Urdu is ticked on MainForm
-            bool isUrdu = d.SelectedBankID != null && _mainForm != null
+            bool isUrdu = d.SelectedBankName != null && _mainForm != null
                 && _mainForm.Controls.Find("urduCheckBox", true).Length != 0
                 && ((CheckBox)_mainForm.Controls.Find("urduCheckBox", true)[0]).Checked;
             var rtlFormat = new StringFormat(StringFormatFlags.DirectionRightToLeft);

@@ -176,6 +176,6 @@ namespace FenneLor.ChequeSystem
         public System.Drawing.Font CounterAmountFont;
         public System.Drawing.Font CounterRemarksFont;
         public bool AdvDateEnabled;
-        public string SelectedBankID;
+        public string SelectedBankName;
     }
 }

@@ -337,7 +337,7 @@ namespace FenneLor.ChequeSystem
 
             // Font settings are keyed by the selected bank's prefix, not by
             // template.SettingsPrefix. A missing key throws here and is caught by Render.
-            string bankPrefix = BankPrefix.GetBankPrefix(data.SelectedBankID);
+            string bankPrefix = BankPrefix.GetBankPrefix(data.SelectedBankName);
             string fontName = (string)Settings.Default[bankPrefix + "_FontName"];
             float fontSize = Convert.ToSingle(Settings.Default[bankPrefix + "_FontSize"]);
             FontStyle fontStyle = (FontStyle)(int)Settings.Default[bankPrefix + "_FontStyle"];
