@@ -362,7 +362,7 @@ namespace FenneLor
                 // The message shows the line where the exception was thrown, which usually points
                 // to a bad cell in the row being processed.
                 int ln = GetLineNumber(ex);
-                MessageBox.Show(ex.Message.ToString() + " occured at " + ln);
+                MessageBox.Show(ex.Message + " occured at " + ln);
             }
 
         }

@@ -69,7 +69,7 @@ namespace FenneLor
                     // The error is shown from inside the PrintPage handler, so the message box
                     // appears while the print job is in progress. After it is dismissed the
                     // handler returns and the page goes out with whatever was drawn.
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             // Index 1 uses a base of (148, 98) mm. This is 13 mm further right and 7 mm higher
@@ -96,7 +96,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             // Index 2 uses a base of (148, 99) mm, one millimetre lower than index 1, with the
@@ -119,7 +119,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             // Index 3 is the only layout with an X base of 149 mm. Its Y base is 100 mm, and it
@@ -141,7 +141,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             // Indexes 4 to 22 all share the base (148, 103) mm and differ only in the settings
@@ -166,7 +166,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             // Same base as index 4, (148, 103) mm. Only the FBL_Flip settings differ.
@@ -188,7 +188,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 6)
@@ -206,7 +206,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 7)
@@ -224,7 +224,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 8)
@@ -242,7 +242,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 9)
@@ -260,7 +260,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 10)
@@ -278,7 +278,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 11)
@@ -296,7 +296,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 12)
@@ -316,7 +316,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 13)
@@ -335,7 +335,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 14)
@@ -353,7 +353,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
 
@@ -374,7 +374,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 16)
@@ -392,7 +392,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 17)
@@ -410,7 +410,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 18)
@@ -428,7 +428,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 19)
@@ -446,7 +446,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 20)
@@ -464,7 +464,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 21)
@@ -482,7 +482,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             if (flipComboBox.SelectedIndex == 22)
@@ -500,7 +500,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             // Index 23 returns to the base used by index 0, (135, 105) mm, with its own TMB_Flip
@@ -522,7 +522,7 @@ namespace FenneLor
                 }
                 catch (Exception f)
                 {
-                    MessageBox.Show(f.Message.ToString());
+                    MessageBox.Show(f.Message);
                 }
             }
             // Index 24 also uses the (135, 105) mm base, with the TTG_Flip settings.

@@ -915,7 +915,7 @@ namespace FenneLor
             catch (Exception ex)
             {
                 int line = GetLineNumber(ex);
-                MessageBox.Show(ex.Message.ToString() + " occured at " + line.ToString());
+                MessageBox.Show(ex.Message + " occured at " + line);
             }
         }
     }
