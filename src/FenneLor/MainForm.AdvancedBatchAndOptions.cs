@@ -48,13 +48,13 @@ namespace FenneLor
             //Convert Excel Data to DataTable
             try
             {
-                FileInfo _FileInfo = new FileInfo(load_excel_path);
+                FileInfo fileInfo = new FileInfo(load_excel_path);
                 // Checked before reading because the spreadsheet cannot be read while another
                 // program holds it open; the user is asked to close it and the batch stops without
                 // touching any row.
-                bool _Locked = IsFileLocked(_FileInfo);
+                bool isLocked = IsFileLocked(fileInfo);
 
-                if (_Locked == true)
+                if (isLocked == true)
                 {
                     MessageBox.Show("Please close Batch Print Excel File.", "File is in Use", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;

@@ -784,8 +784,8 @@ namespace FenneLor
             {
                 #region Check if Excel File is in use or not
                 FileInfo info = new FileInfo(load_excel_path);
-                bool is_locaked = IsFileLocked(info);
-                if (is_locaked == true)
+                bool isLocked = IsFileLocked(info);
+                if (isLocked == true)
                 {
                     MessageBox.Show("Please close Batch Print Excel File.", "File is in Use", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
