@@ -17,7 +17,7 @@ namespace FenneLor.ChequeSystem
         /// <summary>
         /// Vertical offset (in mm) of the second underline drawn below the first one.
         /// </summary>
-        private const float ACPayeeSecondLineOffset = 4f;
+        private const int ACPayeeSecondLineOffset = 4;
 
         /// <summary>
         /// Draws all cheque elements for the given template and data onto the page.
@@ -461,7 +461,7 @@ namespace FenneLor.ChequeSystem
                 g.DrawString("_________________\n A/C PAYEE ONLY", acFont, Brushes.Black,
                     new Rectangle(x, y, textW, textH));
                 g.DrawString("_________________", acFont, Brushes.Black,
-                    new Rectangle(x, y + (int)ACPayeeSecondLineOffset, textW, textH));
+                    new Rectangle(x, y + ACPayeeSecondLineOffset, textW, textH));
             }
             else
             {
@@ -471,7 +471,7 @@ namespace FenneLor.ChequeSystem
                 g.DrawString("_________________\n A/C PAYEE ONLY", acFont, Brushes.Black,
                     new Rectangle(x, y, textW, textH));
                 g.DrawString("_________________", acFont, Brushes.Black,
-                    new Rectangle(x, y + (int)ACPayeeSecondLineOffset, textW, textH));
+                    new Rectangle(x, y + ACPayeeSecondLineOffset, textW, textH));
             }
 
             acFont.Dispose();
@@ -498,7 +498,7 @@ namespace FenneLor.ChequeSystem
             g.DrawString("_______________", cashFont, Brushes.Black,
                 new Rectangle(x, y, textW, textH));
             g.DrawString("_______________", cashFont, Brushes.Black,
-                new Rectangle(x, y + (int)ACPayeeSecondLineOffset, textW, textH));
+                new Rectangle(x, y + ACPayeeSecondLineOffset, textW, textH));
 
             cashFont.Dispose();
         }
