@@ -798,10 +798,10 @@ namespace FenneLor
 
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    string Bank = (dt.Rows[i]["Bank"]).ToString();
-                    if (!string.IsNullOrEmpty(Bank))
+                    string bank = dt.Rows[i]["Bank"].ToString();
+                    if (!string.IsNullOrEmpty(bank))
                     {
-                        switch (Bank)
+                        switch (bank)
                         {
                             case "MBL":
                                 BankListGroupedComboBox.Text = "Meezan Bank Limited.";
