@@ -17,7 +17,7 @@ namespace FenneLor.ChequeSystem
         /// <summary>
         /// Vertical offset (in mm) of the second underline drawn below the first one.
         /// </summary>
-        private const float ACPayeeSecondLineOffset = 4f;
+        private const int ACPayeeSecondLineOffset = 4;
 
         /// <summary>
         /// Draws all cheque elements for the given template and data onto the page.
@@ -337,7 +337,7 @@ namespace FenneLor.ChequeSystem
 
             // Font settings are keyed by the selected bank's prefix, not by
             // template.SettingsPrefix. A missing key throws here and is caught by Render.
-            string bankPrefix = BankPrefix.GetBankPrefix(data.SelectedBankID);
+            string bankPrefix = BankPrefix.GetBankPrefix(data.SelectedBankName);
             string fontName = (string)Settings.Default[bankPrefix + "_FontName"];
             float fontSize = Convert.ToSingle(Settings.Default[bankPrefix + "_FontSize"]);
             FontStyle fontStyle = (FontStyle)(int)Settings.Default[bankPrefix + "_FontStyle"];
@@ -461,7 +461,7 @@ namespace FenneLor.ChequeSystem
                 g.DrawString("_________________\n A/C PAYEE ONLY", acFont, Brushes.Black,
                     new Rectangle(x, y, textW, textH));
                 g.DrawString("_________________", acFont, Brushes.Black,
-                    new Rectangle(x, y + (int)ACPayeeSecondLineOffset, textW, textH));
+                    new Rectangle(x, y + ACPayeeSecondLineOffset, textW, textH));
             }
             else
             {
@@ -471,7 +471,7 @@ namespace FenneLor.ChequeSystem
                 g.DrawString("_________________\n A/C PAYEE ONLY", acFont, Brushes.Black,
                     new Rectangle(x, y, textW, textH));
                 g.DrawString("_________________", acFont, Brushes.Black,
-                    new Rectangle(x, y + (int)ACPayeeSecondLineOffset, textW, textH));
+                    new Rectangle(x, y + ACPayeeSecondLineOffset, textW, textH));
             }
 
             acFont.Dispose();
@@ -498,7 +498,7 @@ namespace FenneLor.ChequeSystem
             g.DrawString("_______________", cashFont, Brushes.Black,
                 new Rectangle(x, y, textW, textH));
             g.DrawString("_______________", cashFont, Brushes.Black,
-                new Rectangle(x, y + (int)ACPayeeSecondLineOffset, textW, textH));
+                new Rectangle(x, y + ACPayeeSecondLineOffset, textW, textH));
 
             cashFont.Dispose();
         }

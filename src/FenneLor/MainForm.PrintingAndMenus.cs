@@ -784,8 +784,8 @@ namespace FenneLor
             {
                 #region Check if Excel File is in use or not
                 FileInfo info = new FileInfo(load_excel_path);
-                bool is_locaked = IsFileLocked(info);
-                if (is_locaked == true)
+                bool isLocked = IsFileLocked(info);
+                if (isLocked == true)
                 {
                     MessageBox.Show("Please close Batch Print Excel File.", "File is in Use", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
@@ -798,10 +798,10 @@ namespace FenneLor
 
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    string Bank = (dt.Rows[i]["Bank"]).ToString();
-                    if (!string.IsNullOrEmpty(Bank))
+                    string bank = dt.Rows[i]["Bank"].ToString();
+                    if (!string.IsNullOrEmpty(bank))
                     {
-                        switch (Bank)
+                        switch (bank)
                         {
                             case "MBL":
                                 BankListGroupedComboBox.Text = "Meezan Bank Limited.";
@@ -915,7 +915,7 @@ namespace FenneLor
             catch (Exception ex)
             {
                 int line = GetLineNumber(ex);
-                MessageBox.Show(ex.Message.ToString() + " occured at " + line.ToString());
+                MessageBox.Show(ex.Message + " occured at " + line);
             }
         }
     }
