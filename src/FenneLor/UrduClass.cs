@@ -180,17 +180,17 @@ namespace FenneLor
             decimal leftNumber = number - beforeDigit;
 
             decimal afterDigit = leftNumber * 100;
-            long AFter_Number = (long)afterDigit;
+            long paisa = (long)afterDigit;
           
             // An amount below one rupee still writes the rupee part, so 0.50 reads "صفر اور پچاس
             // پیسے".
             wordsPrefix = UrduToWords(beforeDigit);
 
             // Whole amounts such as 12.00 get no paisa phrase.
-            if (AFter_Number > 0)
+            if (paisa > 0)
             {
                 wordsPrefix += " اور ";
-                wordsPrefix += UrduToWords(AFter_Number) + " پیسے";
+                wordsPrefix += UrduToWords(paisa) + " پیسے";
             }
 
 
@@ -203,21 +203,21 @@ namespace FenneLor
         /// </summary>
         public string EnglishNumberToUrduNumber(decimal number)
         {
-            string something2 = System.Convert.ToString(number);
+            string numberText = System.Convert.ToString(number);
            
 
-            String result1 = "";
+            String result = "";
             // Each pass rebuilds the result from the whole string, so the outcome equals a single
             // pass. For an empty string the loop never runs and the result is "".
-            foreach (var ch in something2)
+            foreach (var ch in numberText)
             {  
                   
-                result1 = something2.Replace("0", "٠").Replace("1", "١").Replace("2", "٢").Replace("2", "٢").Replace("3", "٣").Replace("4", "۴").Replace("5", "۵").Replace("6", "۶").Replace("7", "٧").Replace("8", "٨").Replace("9", "٩");
+                result = numberText.Replace("0", "٠").Replace("1", "١").Replace("2", "٢").Replace("2", "٢").Replace("3", "٣").Replace("4", "۴").Replace("5", "۵").Replace("6", "۶").Replace("7", "٧").Replace("8", "٨").Replace("9", "٩");
 
             }
 
             
-            return urduNumber= result1;
+            return urduNumber= result;
         }
 
         public string EnglishDateToUrduDate(string date)
