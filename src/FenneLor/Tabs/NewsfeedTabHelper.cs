@@ -289,7 +289,7 @@ namespace FenneLor.Tabs
             var separatorFont = new Font("Segoe UI", 6f);
 
             var charcoalColor = Color.FromArgb(30, 30, 30);      // Very dark gray
-            var rediumColor   = Color.FromArgb(139, 0, 0);       // Dark red
+            var darkRedColor  = Color.FromArgb(139, 0, 0);       // Dark red
             var silverColor   = Color.FromArgb(200, 200, 200);   // Light gray
 
             foreach (var item in _rssFormatter.Feed.Items)
@@ -312,7 +312,7 @@ namespace FenneLor.Tabs
                 richTextBox.AppendText(newsSource + "\n");
                 richTextBox.Select(start, richTextBox.TextLength - start);
                 richTextBox.SelectionFont = sourceFont;
-                richTextBox.SelectionColor = rediumColor;
+                richTextBox.SelectionColor = darkRedColor;
 
                 start = richTextBox.TextLength;
                 // The separator gets its own small font so the dashes stay compact between
