@@ -39,9 +39,9 @@ namespace FenneLor.Tabs
 
                 if (_payorderCombo.Text == "Bank Al-Habib Limited.")
                 {
-                    PO_BAHL_Form mzpayord_frm = new PO_BAHL_Form();
-                    mzpayord_frm.ShowDialog();
-                    mzpayord_frm.Dispose();
+                    PO_BAHL_Form bahlpayord_frm = new PO_BAHL_Form();
+                    bahlpayord_frm.ShowDialog();
+                    bahlpayord_frm.Dispose();
                 }
 
                 if (_payorderCombo.Text == "Habib Bank Limited.")
@@ -53,9 +53,9 @@ namespace FenneLor.Tabs
 
                 if (_payorderCombo.Text == "Allied Bank Limited.")
                 {
-                    PO_ABL_Form hblpayord_frm = new PO_ABL_Form();
-                    hblpayord_frm.ShowDialog();
-                    hblpayord_frm.Dispose();
+                    PO_ABL_Form ablpayord_frm = new PO_ABL_Form();
+                    ablpayord_frm.ShowDialog();
+                    ablpayord_frm.Dispose();
                 }
             }
         }
