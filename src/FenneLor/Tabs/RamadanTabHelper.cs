@@ -366,7 +366,6 @@ namespace FenneLor.Tabs
                 Color.FromArgb(30, 30, 60)    // Isha - dark blue/purple
             };
 
-            string[] names = { "Fajr", "Sunrise", "Dhuhr", "Asr", "Maghrib", "Isha" };
             string[] subtitles = { "(Subah)", "(Tulu-e-Aftab)", "(Zuhr)", "(Asr)", "(Maghrib)", "(Isha)" };
 
             int cardW = 170, cardH = 110, gapX = 10;
@@ -387,7 +386,7 @@ namespace FenneLor.Tabs
 
                 // Prayer name
                 Label nameLbl = new Label();
-                nameLbl.Text = names[i];
+                nameLbl.Text = _prayerNames[i];
                 nameLbl.Font = new Font("Segoe UI", 11, FontStyle.Bold);
                 nameLbl.ForeColor = Color.FromArgb(220, 220, 210);
                 nameLbl.Location = new Point(10, 8);
