@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-// For returning the active count to your UI
+// One user of the active list that UserCountManager.GetActiveUsersAsync returns with its count
 public class ActiveUser
 {
     public string product_id { get; set; }

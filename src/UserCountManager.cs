@@ -5,7 +5,7 @@ using System.Text;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
-using LicenseKey.Core; // Required for your ComputerInfo class
+using LicenseKey.Core; // ComputerInfo
 
 public static class UserCountManager
 {
@@ -67,7 +67,7 @@ public static class UserCountManager
             // the empty default below.
             string jsonResponse = await client.GetStringAsync(getCountUrl);
 
-            // Deserialize the response into our C# object
+            // Deserialize the response into ActiveUsersInfo
             ActiveUsersInfo info = JsonConvert.DeserializeObject<ActiveUsersInfo>(jsonResponse);
             return info ?? new ActiveUsersInfo { user_count = 0, users = new List<ActiveUser>() };
         }
