@@ -379,16 +379,16 @@ namespace FenneLor.Reports
             }
 
             // Fetch the account's stored balance
-            decimal initialBalance = 0;
-            using (SqlCeCommand cmdOpen = new SqlCeCommand("SELECT Balance FROM Accounts WHERE AccountID = @AccountID", conn))
+            decimal storedBalance = 0;
+            using (SqlCeCommand cmdBalance = new SqlCeCommand("SELECT Balance FROM Accounts WHERE AccountID = @AccountID", conn))
             {
-                cmdOpen.Parameters.AddWithValue("@AccountID", selectedAccountID);
-                object res = cmdOpen.ExecuteScalar();
-                if (res != null && res != DBNull.Value) decimal.TryParse(res.ToString(), out initialBalance);
+                cmdBalance.Parameters.AddWithValue("@AccountID", selectedAccountID);
+                object res = cmdBalance.ExecuteScalar();
+                if (res != null && res != DBNull.Value) decimal.TryParse(res.ToString(), out storedBalance);
             }
 
             // Back out all recorded transactions from the stored balance
-            decimal finalClosing = 0;
+            decimal balanceBeforeTransactions = 0;
             decimal allDeposits = 0, allWithdrawals = 0, allClearedCheques = 0;
 
             // The SQL sums match both the plain and the trailing-dot spelling of each type, the
@@ -419,7 +419,7 @@ namespace FenneLor.Reports
             // subtracted and every cleared cheque added, so reversing all three gives the balance
             // before any recorded transaction. Example: stored 1,500, deposits 1,000, withdrawals
             // 300, cleared cheques 200 gives 1,500 - 1,000 + 300 - 200 = 600.
-            finalClosing = initialBalance - allDeposits + allWithdrawals - allClearedCheques;
+            balanceBeforeTransactions = storedBalance - allDeposits + allWithdrawals - allClearedCheques;
 
             // Calculate all transactions before the 'From Date'
             decimal transDepsBefore = 0;
@@ -479,7 +479,7 @@ namespace FenneLor.Reports
             }
 
             // Calculate the true opening balance as of the start of the selected period
-            openingBalance = finalClosing + transDepsBefore - transWithBefore + chqsBefore;
+            openingBalance = balanceBeforeTransactions + transDepsBefore - transWithBefore + chqsBefore;
 
             // Calculate closing using the filtered period transactions
             closingBalance = openingBalance + totalDeposits - totalWithdrawals + clearedCheques;
@@ -936,7 +936,7 @@ namespace FenneLor.Reports
                     // Rows 1-2 hold the title and subtitle from WriteExcelHeader and row 4 holds
                     // the column headers, so data starts at row 5.
                     int startRow = 5;
-                    decimal totalDep = 0;
+                    decimal totalAmount = 0;
                     foreach (DataRow row in entriesData.Rows)
                     {
                         for (int c = 0; c < dbFields.Length; c++)
@@ -954,7 +954,7 @@ namespace FenneLor.Reports
                                     ws.Cells[startRow, c + 1].Style.Numberformat.Format = "#,##0.00";
                                     // Adds every Amount, deposits and withdrawals alike, so this
                                     // TOTAL is the sum of the listed amounts, not a net figure.
-                                    if (dbFields[c] == "Amount") totalDep += dVal;
+                                    if (dbFields[c] == "Amount") totalAmount += dVal;
                                 }
                             }
                             else if (dbFields[c] == "EntryDate")
@@ -975,7 +975,7 @@ namespace FenneLor.Reports
                     // Footer
                     ws.Cells[startRow, 3].Value = "TOTAL:";
                     ws.Cells[startRow, 3].Style.Font.Bold = true;
-                    ws.Cells[startRow, 4].Value = totalDep;
+                    ws.Cells[startRow, 4].Value = totalAmount;
                     ws.Cells[startRow, 4].Style.Numberformat.Format = "#,##0.00";
                     ws.Cells[startRow, 4].Style.Font.Bold = true;
                     ws.Cells[startRow, 4].Style.Font.Color.SetColor(Color.FromArgb(139, 0, 0));
@@ -1034,30 +1034,30 @@ namespace FenneLor.Reports
                 }
 
                 // Summary sheet
-                var wsS = package.Workbook.Worksheets.Add("Summary");
-                WriteExcelHeader(wsS, "Reconciliation Summary");
-                int row2 = 4;
-                WriteSummaryRow(wsS, row2++, "Bank:", selectedBankName);
-                WriteSummaryRow(wsS, row2++, "Account:", selectedAccountNumber);
-                WriteSummaryRow(wsS, row2++, "Period:", dtpFrom.Value.ToString("dd/MM/yyyy") + " to " + dtpTo.Value.ToString("dd/MM/yyyy"));
-                row2++;
-                WriteSummaryAmount(wsS, row2++, "Opening Balance:", openingBalance);
-                WriteSummaryAmount(wsS, row2++, "(+) Total Deposits:", totalDeposits);
-                WriteSummaryAmount(wsS, row2++, "(-) Total Withdrawals:", totalWithdrawals);
-                row2++;
-                WriteSummaryAmount(wsS, row2++, "(+) Cleared Cheques:", clearedCheques);
-                WriteSummaryAmount(wsS, row2++, "Uncleared Cheques:", unclearedCheques);
-                row2++;
-                // row2 is not advanced here because the lines below restyle this same CLOSING
+                var summarySheet = package.Workbook.Worksheets.Add("Summary");
+                WriteExcelHeader(summarySheet, "Reconciliation Summary");
+                int summaryRow = 4;
+                WriteSummaryRow(summarySheet, summaryRow++, "Bank:", selectedBankName);
+                WriteSummaryRow(summarySheet, summaryRow++, "Account:", selectedAccountNumber);
+                WriteSummaryRow(summarySheet, summaryRow++, "Period:", dtpFrom.Value.ToString("dd/MM/yyyy") + " to " + dtpTo.Value.ToString("dd/MM/yyyy"));
+                summaryRow++;
+                WriteSummaryAmount(summarySheet, summaryRow++, "Opening Balance:", openingBalance);
+                WriteSummaryAmount(summarySheet, summaryRow++, "(+) Total Deposits:", totalDeposits);
+                WriteSummaryAmount(summarySheet, summaryRow++, "(-) Total Withdrawals:", totalWithdrawals);
+                summaryRow++;
+                WriteSummaryAmount(summarySheet, summaryRow++, "(+) Cleared Cheques:", clearedCheques);
+                WriteSummaryAmount(summarySheet, summaryRow++, "Uncleared Cheques:", unclearedCheques);
+                summaryRow++;
+                // summaryRow is not advanced here because the lines below restyle this same CLOSING
                 // BALANCE row.
-                WriteSummaryAmount(wsS, row2, "CLOSING BALANCE:", closingBalance);
-                wsS.Cells[row2, 1].Style.Font.Bold = true;
-                wsS.Cells[row2, 1].Style.Font.Size = 12;
-                wsS.Cells[row2, 2].Style.Font.Bold = true;
-                wsS.Cells[row2, 2].Style.Font.Size = 12;
-                wsS.Cells[row2, 2].Style.Font.Color.SetColor(Color.FromArgb(139, 0, 0));
-                wsS.Column(1).Width = 25;
-                wsS.Column(2).Width = 20;
+                WriteSummaryAmount(summarySheet, summaryRow, "CLOSING BALANCE:", closingBalance);
+                summarySheet.Cells[summaryRow, 1].Style.Font.Bold = true;
+                summarySheet.Cells[summaryRow, 1].Style.Font.Size = 12;
+                summarySheet.Cells[summaryRow, 2].Style.Font.Bold = true;
+                summarySheet.Cells[summaryRow, 2].Style.Font.Size = 12;
+                summarySheet.Cells[summaryRow, 2].Style.Font.Color.SetColor(Color.FromArgb(139, 0, 0));
+                summarySheet.Column(1).Width = 25;
+                summarySheet.Column(2).Width = 20;
 
                 package.SaveAs(new System.IO.FileInfo(filePath));
             }
