@@ -282,10 +282,10 @@ namespace FenneLor.PayOrders
 
             // ChequeNumber - Y=534, X=390
             if (!string.IsNullOrEmpty(data.ChequeNumber))
-                gfx.DrawString(data.ChequeNumber, fontNormal, brush, 390, 534);
+                gfx.DrawString(data.ChequeNumber, fontNormal, brush, 390, ACCOUNT_Y);
             // ChequeDated - Y=534, X=495
             if (!string.IsNullOrEmpty(data.ChequeDated))
-                gfx.DrawString(data.ChequeDated, fontNormal, brush, 495, 534);
+                gfx.DrawString(data.ChequeDated, fontNormal, brush, 495, ACCOUNT_Y);
 
             // 16. AUTHORIZED PERSON - Applicant Signature
             if (!string.IsNullOrEmpty(data.AuthorizedPersonName))
