@@ -59,11 +59,8 @@ namespace FenneLor.Classes
         {
             // The relative file name resolves against the process's current directory, not the
             // executable's folder.
-            string tempConnectionString =
-          @"Data Source = TranscationRecords.sdf; Persist Security Info = False";
             // Returned unopened; the caller must open it and dispose of it.
-            SqlCeConnection tempConnection = new SqlCeConnection(tempConnectionString);
-            return tempConnection;
+            return new SqlCeConnection(@"Data Source = TranscationRecords.sdf; Persist Security Info = False");
         }
     }
 

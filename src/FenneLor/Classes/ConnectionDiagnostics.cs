@@ -400,7 +400,7 @@ namespace FenneLor.Classes
                 {
                     // Any HTTP status counts as success. Only failures of DNS, connection, TLS or
                     // the 12-second timeout return an exception.
-                    System.Net.Http.HttpResponseMessage response = await client.GetAsync(TestUrl);
+                    await client.GetAsync(TestUrl);
                     return null;
                 }
             }

@@ -9,7 +9,6 @@ namespace FenneLor.Classes
         public void UpgradeDatabase()
         {
             string connectionString = @"Data Source=TranscationRecords.sdf;Persist Security Info=False;";
-            bool upgraded = false;
 
             try
             {
@@ -23,7 +22,6 @@ namespace FenneLor.Classes
                     var engine = new System.Data.SqlServerCe.SqlCeEngine(connectionString);
                     engine.Upgrade();
 
-                    upgraded = true;
                     MessageBox.Show("Database upgrade to SQL Compact 4.0 successful.", "Upgrade Success",
                         MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
@@ -60,7 +58,7 @@ namespace FenneLor.Classes
                 System.Reflection.MethodInfo closeMethod = conType.GetMethod("Close");
                 closeMethod.Invoke(con, null);
 
-                return true; ;
+                return true;
             }
             catch (Exception)
             {

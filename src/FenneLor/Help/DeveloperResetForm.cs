@@ -105,8 +105,7 @@ namespace FenneLor.Help
                             using (var cmd = new System.Data.SqlServerCe.SqlCeCommand(
                                 "DELETE FROM [" + table + "]", conn))
                             {
-                                int rows = cmd.ExecuteNonQuery();
-                                deletedRows += rows;
+                                deletedRows += cmd.ExecuteNonQuery();
                             }
                         }
                         catch (System.Data.SqlServerCe.SqlCeException)
@@ -121,8 +120,7 @@ namespace FenneLor.Help
                         using (var cmd = new System.Data.SqlServerCe.SqlCeCommand(
                             "DELETE FROM UserRightsTable WHERE username <> 'admin'", conn))
                         {
-                            int rows = cmd.ExecuteNonQuery();
-                            deletedRows += rows;
+                            deletedRows += cmd.ExecuteNonQuery();
                         }
 
                         // Reset admin password to default 'admin'
