@@ -286,10 +286,10 @@ namespace FenneLor.Classes
             Report(progress, "Step 7/7: Checking the PC clock...");
             try
             {
-                using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(6) })
+                using (HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(6) })
                 {
                     // Any reachable site carrying a Date header
-                    System.Net.Http.HttpResponseMessage resp = await client.GetAsync("http://www.google.com");
+                    HttpResponseMessage resp = await client.GetAsync("http://www.google.com");
                     if (resp.Headers.Date.HasValue)
                     {
                         r.ClockChecked = true;
@@ -396,7 +396,7 @@ namespace FenneLor.Classes
                     handler.UseProxy = false; // direct, bypass any proxy
                 }
 
-                using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient(handler) { Timeout = TimeSpan.FromSeconds(12) })
+                using (HttpClient client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(12) })
                 {
                     // Any HTTP status counts as success. Only failures of DNS, connection, TLS or
                     // the 12-second timeout return an exception.

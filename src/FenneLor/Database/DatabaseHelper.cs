@@ -11,9 +11,9 @@ namespace FenneLor.Database
         /// </summary>
         public static string ConnectionString => "Data Source=TranscationRecords.sdf;Persist Security Info=False";
 
-        public static System.Data.SqlServerCe.SqlCeConnection GetConnection()
+        public static SqlCeConnection GetConnection()
         {
-            var conn = new System.Data.SqlServerCe.SqlCeConnection(ConnectionString);
+            var conn = new SqlCeConnection(ConnectionString);
             conn.Open();
             return conn;
         }

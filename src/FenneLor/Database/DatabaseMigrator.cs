@@ -52,12 +52,12 @@ namespace FenneLor.Database
         /// </summary>
         private static void EnsureMigrationTable()
         {
-            using (var conn = new System.Data.SqlServerCe.SqlCeConnection(ConnectionString))
+            using (var conn = new SqlCeConnection(ConnectionString))
             {
                 conn.Open();
                 try
                 {
-                    using (var cmd = new System.Data.SqlServerCe.SqlCeCommand(@"
+                    using (var cmd = new SqlCeCommand(@"
                         CREATE TABLE DbMigrationLog (
                             Version INT NOT NULL PRIMARY KEY,
                             Description NVARCHAR(500),
@@ -67,7 +67,7 @@ namespace FenneLor.Database
                         cmd.ExecuteNonQuery();
                     }
                 }
-                catch (System.Data.SqlServerCe.SqlCeException ex)
+                catch (SqlCeException ex)
                 {
                     // Any other SQL CE error propagates to RunAll, which swallows it, so no
                     // migrations run.
@@ -82,12 +82,12 @@ namespace FenneLor.Database
         /// </summary>
         private static int GetCurrentVersion()
         {
-            using (var conn = new System.Data.SqlServerCe.SqlCeConnection(ConnectionString))
+            using (var conn = new SqlCeConnection(ConnectionString))
             {
                 conn.Open();
                 try
                 {
-                    using (var cmd = new System.Data.SqlServerCe.SqlCeCommand("SELECT MAX(Version) FROM DbMigrationLog", conn))
+                    using (var cmd = new SqlCeCommand("SELECT MAX(Version) FROM DbMigrationLog", conn))
                     {
                         var result = cmd.ExecuteScalar();
                         // MAX over zero rows yields DBNull, which maps to version 0.
@@ -106,10 +106,10 @@ namespace FenneLor.Database
         /// </summary>
         private static void RecordMigration(int version, string description)
         {
-            using (var conn = new System.Data.SqlServerCe.SqlCeConnection(ConnectionString))
+            using (var conn = new SqlCeConnection(ConnectionString))
             {
                 conn.Open();
-                using (var cmd = new System.Data.SqlServerCe.SqlCeCommand(
+                using (var cmd = new SqlCeCommand(
                     @"INSERT INTO DbMigrationLog (Version, Description, AppliedOn) 
                       VALUES (@Version, @Description, @AppliedOn)", conn))
                 {
@@ -127,19 +127,19 @@ namespace FenneLor.Database
         /// </summary>
         private static void ApplyMigration(Migration migration)
         {
-            using (var conn = new System.Data.SqlServerCe.SqlCeConnection(ConnectionString))
+            using (var conn = new SqlCeConnection(ConnectionString))
             {
                 conn.Open();
                 foreach (var sql in migration.SqlStatements)
                 {
                     try
                     {
-                        using (var cmd = new System.Data.SqlServerCe.SqlCeCommand(sql, conn))
+                        using (var cmd = new SqlCeCommand(sql, conn))
                         {
                             cmd.ExecuteNonQuery();
                         }
                     }
-                    catch (System.Data.SqlServerCe.SqlCeException ex)
+                    catch (SqlCeException ex)
                     {
                         // A table or column that is already there makes a repeated statement
                         // throw; continue to the next statement. Any other error fails the
