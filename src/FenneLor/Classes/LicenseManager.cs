@@ -32,10 +32,10 @@ public static class LicenseManager
         // The database upgrade work runs on a ThreadPool thread instead of the UI thread.
         await Task.Run(() =>
         {
-            var up = new FenneLor.Database.SqlCeVersionUpgrader();
-            up.UpgradeDatabase();
-            var sqliteU = new FenneLor.Database.DatabaseSchemaSetup();
-            sqliteU.UpdateDatabaseTables();
+            var upgrader = new FenneLor.Database.SqlCeVersionUpgrader();
+            upgrader.UpgradeDatabase();
+            var schemaSetup = new FenneLor.Database.DatabaseSchemaSetup();
+            schemaSetup.UpdateDatabaseTables();
             FenneLor.Database.DatabaseMigrator.RunAll();
         });
 
